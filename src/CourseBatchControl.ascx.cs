@@ -1,0 +1,185 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+using NsCAPDAL;
+using Ajax;
+using System.Text;
+
+public partial class CourseBatchControl : System.Web.UI.UserControl
+{
+    public string SemesterOnChange
+    {
+        get { return _semesterOnChange; }
+        set { _semesterOnChange = value; }
+    }
+
+    public string BranchOnChange
+    {
+        get { return _branchOnChange; }
+        set { _branchOnChange = value; }
+    }
+    
+    private string _semesterOnChange = string.Empty;
+    private string _branchOnChange = string.Empty;
+    private CAPAdminDAL objAdmin;
+    
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Utility.RegisterTypeForAjax(typeof(CourseBatchControl));
+
+        if (!IsPostBack)
+        {
+            objAdmin = new CAPAdminDAL();
+            
+            if (Session["LevelId"] != null && Session["UserId"] != null)
+            {
+                int levelId = Convert.ToInt16(Session["LevelId"]);
+                int userId = Convert.ToInt16(Session["UserId"]);
+                DataTable d = new DataTable();
+
+                if (levelId > 1)
+                {
+                    d = objAdmin.GetUserCourses(userId);
+                }
+                else if (levelId == 1)
+                {
+                    d = objAdmin.GetCourses(false)[0];
+                }
+
+                if (d.Rows.Count > 0)
+                {
+                    ddlCourse.DataTextField = "CourseName";
+                    ddlCourse.DataValueField = "CourseId";
+                    ddlCourse.DataSource = d;
+                    ddlCourse.DataBind();
+                }
+            }
+
+            ddlCourse.Attributes.Add("onchange", "_uctl_fillBatchAndBranch()");
+
+            divMethods.InnerText = BranchOnChange;
+            divMethods.Attributes.Add("title", SemesterOnChange);
+        }
+    }
+
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
+    public string[] FillBatchesAndBranches(int courseId, string branchOnChange, string semesterOnChange, string semDefaultText, bool showsubjects)
+    {        
+        string[] strs = new string[3];
+        StringBuilder sb = new StringBuilder();
+        objAdmin = new CAPAdminDAL();
+        DataSet ds = null;
+
+        if (HttpContext.Current.Session["UserId"] != null)
+        {
+            int userId = Convert.ToInt16(HttpContext.Current.Session["UserId"]);
+            ds = objAdmin.GetUserBranchesAndSemesters(userId, courseId);
+        }
+
+            sb.Append("<select id='utclddlBranch' ");
+
+            if (branchOnChange != string.Empty || showsubjects)
+            {
+                sb.Append("onchange='");
+                if (branchOnChange != string.Empty)
+                {
+                    sb.Append(branchOnChange + ";");
+                }
+
+                if (showsubjects)
+                {
+                    sb.Append("fillUCTLSubjects()");
+                }
+                sb.Append("'");
+            }
+        sb.Append("><option value='0'>-Select-</option>");
+
+        foreach (DataRow dr in ds.Tables[0].Rows)
+        {
+            sb.Append("<option value='" + dr["BranchId"].ToString() + "'>" +
+                        dr["BranchName"].ToString() + "</option>");
+        }
+        sb.Append("</select>");
+        strs[0] = sb.ToString();
+
+        sb = new StringBuilder();
+        int col = 0;
+        int examsys = 0;
+        DataTable d2 = ds.Tables[2];
+        DataRow[] drSem = null;
+
+        //show batch
+        sb.Append("<select id='utclddlBatch' onchange='_uctl_fillMarksSem(this)'><option value='-1'>-Select-</option>");
+
+        foreach (DataRow dr in ds.Tables[1].Rows)
+        {
+            col = 0;
+            if (dr["Batch"] != System.DBNull.Value)
+                col = Convert.ToInt16(dr["Batch"]);
+
+            if (col>0)
+            {
+                drSem = d2.Select("batch=" + col.ToString());
+
+                sb.Append("<option value='" + dr["SemesterId"].ToString() +
+                    "' title='" + dr["SemesterName"].ToString() + "' name='" +
+                 (drSem.Length > 0 ? drSem[0]["examsystem"].ToString() : string.Empty) + "'>" + col + "</option>");
+                examsys = col;
+            }
+            Convert.ToInt16(dr["SemesterId"].ToString());
+        }
+        if (examsys > 0)
+        {
+            DataRow[] d3 = d2.Select("batch<" + examsys, "batch desc");
+            foreach (DataRow dr in d3)
+            {
+                sb.Append("<option value='-1' title='' name='" +
+                 dr["examsystem"].ToString() + "'>" + dr["batch"].ToString() + "</option>");
+            }
+        }
+        sb.Append("</select>");
+        strs[1] = sb.ToString();
+
+        sb = new StringBuilder();
+        sb.Append("<select id='utclddlMarksSem' disabled='disabled' " +
+            (semesterOnChange != "" ? "onchange='" + semesterOnChange + "'" : "") +
+            "><option value='-1'>" + semDefaultText + "</option>");
+        foreach (DataRow dr in ds.Tables[1].Rows)
+        {
+            sb.Append("<option value='" + dr["SemesterId"].ToString() + "' title='" + dr["Batch"].ToString() + "'>" +
+                        dr["SemesterName"].ToString() + "</option>");
+        }
+        sb.Append("</select>");
+        strs[2] = sb.ToString();
+        return strs;
+    }
+
+
+    [AjaxMethod()]
+    public string FillSubjects_UCTL(int courseid, int branchid, int semesterid, int batch)
+    {
+        objAdmin = new CAPAdminDAL();
+        StringBuilder sb = new StringBuilder();
+        DataTable dt = objAdmin.GetSubjects(courseid, branchid, semesterid, batch);
+        sb.Append("<select id='ddluctl_subject'>");
+        sb.Append("<option value='0'>-All-</option>");
+
+        if (dt != null)
+        {
+            foreach (DataRow dr in dt.Rows)
+            {
+                sb.Append("<option value='" + dr["subjectid"].ToString() + "'>" +
+                            dr["subjectname"].ToString() + "</option>");
+            }
+
+        }
+        sb.Append("</select>");
+        return sb.ToString();
+    }
+}

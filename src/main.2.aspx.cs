@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Net.Mail;
+
+public partial class main : System.Web.UI.Page,System.Web.SessionState.IRequiresSessionState
+{
+    
+    protected void lnkLogOut_Click(object sender, EventArgs e)
+    {
+        //session information will be cleared
+        Session.Clear();
+        Session.Abandon();
+        Response.Redirect("login.aspx",false);
+    }
+}

@@ -1,0 +1,3 @@
+public partial class updatescreenid {
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

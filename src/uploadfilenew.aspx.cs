@@ -1,0 +1,48 @@
+using System;
+using System.Web;
+using System.Web.Security;
+
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+public partial class uploadfilenew : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+    }
+    protected void btnUpload_Click(object sender, EventArgs e)
+    {
+
+        if ((filePlan.PostedFile.FileName != string.Empty) && (Request.QueryString["ctlid"] != null) && (Request.QueryString["ptype"] != null))
+        {
+            string savepath = string.Empty;
+            string extension = string.Empty;
+            string fileName = filePlan.PostedFile.FileName;
+            extension = System.IO.Path.GetExtension(filePlan.PostedFile.FileName).ToLower();
+            string photonamenew;
+            photonamenew = Session["UserId"].ToString() + "_" + Request.QueryString["ptype"].ToString() + "_" + Request.QueryString["ctlid"].ToString() + extension;
+
+            string folder = Server.MapPath("tempphotos");
+            savepath = (folder + "/" + photonamenew);
+            try
+            {
+                string fullFolder = System.IO.Path.GetFullPath(folder).TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+                if (!System.IO.Path.GetFullPath(savepath).StartsWith(fullFolder, StringComparison.OrdinalIgnoreCase))
+                    lblError.Text = "Invalid file name.";
+                else
+                    filePlan.PostedFile.SaveAs(savepath);
+            }
+            catch (Exception ex)
+            {
+                lblError.Text = ex.Message;
+            }
+        if (lblError.Text == string.Empty)
+            {
+                ScriptManager.RegisterStartupScript(btnUpload, btnUpload.GetType(), "Attach", "<script language='javascript'>closeWindow('" + HttpUtility.JavaScriptStringEncode(fileName.Replace('\\', '/')) + "','" + HttpUtility.JavaScriptStringEncode(photonamenew) + "','" + HttpUtility.JavaScriptStringEncode(Request.QueryString["ctlid"].ToString()) + "')</script> ", false);
+            }
+        }
+    }
+    }
