@@ -13,6 +13,7 @@ public partial class AdminMaster : System.Web.UI.Page
         //session information will be cleared
         Session.Clear();
         Session.Abandon();
-        Response.Redirect("login.aspx");
+        FormsAuthentication.SignOut();
+        Response.Redirect("Default.aspx");
     }
 }

@@ -43,12 +43,6 @@ public partial class AdminMaster : System.Web.UI.Page
         return strscreens.ToString();
     }
 
-     protected void lnkLogOut_Click(object sender, EventArgs e)
-    {
-        FormsAuthentication.SignOut();
-        Response.Redirect("Default.aspx");
-    }
-
      [AjaxMethod]
      public string CheckAuthentication()
      {         

@@ -30,7 +30,7 @@ public partial class AdminMaster1 : System.Web.UI.Page
         dtScreens.Columns.Add("flag", typeof(char));
         foreach (DataRow dr in dtScreens.Rows)
         {
-            string[] links = General.DecryptFromBase64String(dr["screenname"].ToString(), "PLCHLDR1").ToString().Split('~');
+            string[] links = General.DecryptFromBase64String(dr["screenname"].ToString(), "SCREEN_NAME_KEY").ToString().Split('~');
             if (links.Length > 1 && links[1] == dr["screenid"].ToString())
             {
                 dr["flag"] = 'Y';
@@ -123,7 +123,7 @@ public partial class AdminMaster1 : System.Web.UI.Page
     {
         if (Session["LevelId"] != null && Convert.ToInt16(Session["LevelId"]) == 1)
         {
-            enclinkpage = parentfolder + "/" + General.DecryptFromBase64String(enclinkpage, "PLCHLDR2");
+            enclinkpage = parentfolder + "/" + General.DecryptFromBase64String(enclinkpage, "LINK_PAGE_KEY");
         }
         else
         {

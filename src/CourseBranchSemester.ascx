@@ -1,4 +1,4 @@
-<%@ Control Language="C#" AutoEventWireup="true" CodeFile="CourseBranchSemester.ascx.cs"
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="CourseBranchSemester.ascx.cs"
     Inherits="CourseBranchSemester" %>
 
 <script language="javascript" type="text/javascript">

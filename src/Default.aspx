@@ -1,9 +1,10 @@
-<%@ page language="C#" autoeventwireup="true" inherits="_Default, App_Web_4dg51sf8" %>
+<%@ page language="C#" autoeventwireup="true" Inherits="_Default" CodeBehind="Default.aspx.cs" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
  <title>College Automation Package</title>
+<script type="text/javascript" src="javascript/jquery/jquery.min.js"></script>
 <script type="text/javascript">
     function _onPwdKeyPress() {
         if (event.keyCode == 13)

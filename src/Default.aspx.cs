@@ -55,7 +55,7 @@ public partial class _Default : System.Web.UI.Page
                 }
             }
             string[] strFileNames;
-            strFileNames = Directory.GetFiles(Server.MapPath("tempphotos"));
+            strFileNames = Directory.GetFiles(Server.MapPath("TempPhotos"));
             for (int i = 0; i < strFileNames.Length; i++)
             {
                 if (General.IndianDateFormat(File.GetCreationTime(strFileNames[i])) != General.IndianDateFormat(DateTime.Now))
@@ -80,7 +80,8 @@ public partial class _Default : System.Web.UI.Page
 
         if (!IsPostBack)
         {
-            txtPwd1.Attributes.Add("onkeypress", "_onEmpKeyPress()");
+            txtId1.Focus();
+            txtPwd1.Attributes.Add("onkeypress", "_onPwdKeyPress()");
             txtPwd2.Attributes.Add("onkeypress", "_onStudentKeyPress()");
         }
 

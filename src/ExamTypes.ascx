@@ -1,4 +1,4 @@
-<%@ Control Language="C#" AutoEventWireup="true" CodeFile="ExamTypes.ascx.cs" Inherits="ExamTypes" %>
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="ExamTypes.ascx.cs" Inherits="ExamTypes" %>
 
 <table cellpadding="0" cellspacing="0">
     <tr>

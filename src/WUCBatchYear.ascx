@@ -1,4 +1,4 @@
-<%@ Control Language="C#" AutoEventWireup="true" CodeFile="WUCBatchYear.ascx.cs" Inherits="WUCBatchYear" %>
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="WUCBatchYear.ascx.cs" Inherits="WUCBatchYear" %>
 <asp:DropDownList ID="ddlbyCourse" runat="server">
 </asp:DropDownList>
 &nbsp;

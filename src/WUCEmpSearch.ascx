@@ -1,4 +1,4 @@
-<%@ Control Language="C#" AutoEventWireup="true" CodeFile="WUCEmpSearch.ascx.cs" Inherits="WUCEmpSearch" %>
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="WUCEmpSearch.ascx.cs" Inherits="WUCEmpSearch" %>
 <script language="javascript" type="text/javascript">
 var _ddlwucdept,_ddlwucdesig,_txtwucemp,_divresultwuc,_txtecodewuc;
 function _onShowClickEmpWUC()

@@ -19,6 +19,10 @@ public partial class frmFileUploader : System.Web.UI.Page
 
     protected void upload_Click(object sender, EventArgs e)
     {
+        UploadFile();
+    }
+    private void UploadFile()
+    {
 
         if (fileUploader.PostedFile != null)
         {

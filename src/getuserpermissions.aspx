@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="getuserpermissions.aspx.cs" Inherits="getuserpermissions" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="getuserpermissions.aspx.cs" Inherits="getuserpermissions" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 

@@ -31,7 +31,7 @@ public partial class receipt : System.Web.UI.Page
             lblNo.Text = dr["printreceiptno"].ToString();
             lblDate.Text = DateTime.Parse(dr["RecptDate"].ToString()).ToString("dd-MM-yyyy");
             lblDetails.Text = dr["RecptDetails"].ToString();
-            AmountInWords amt = new AmountInWords();
+            AmountInWords.AmountInWords amt = new AmountInWords.AmountInWords();
 
             string sAmt1= Functions.GetNumeric(dr["Amount"].ToString());            
             double Amt = Convert.ToDouble(sAmt1);

@@ -25,11 +25,11 @@ public partial class updatescreenid : System.Web.UI.Page
                     foreach (DataRow drCurrent in dtScreenDetails.Rows)
                     {
                         screenid = drCurrent["screenname"].ToString() + "~" + drCurrent["screenid"].ToString();
-                        screenid = General.EncryptFromBase64String(screenid, "SCRN_KEY");
+                        screenid = General.EncryptFromBase64String(screenid, "SCREEN_NAME_KEY");
                         drCurrent["screenname"] = screenid;
                         if (drCurrent["linkpage"] != System.DBNull.Value)
                         {
-                            drCurrent["linkpage"] = General.EncryptFromBase64String(drCurrent["linkpage"].ToString(), "LINK_KEY");
+                            drCurrent["linkpage"] = General.EncryptFromBase64String(drCurrent["linkpage"].ToString(), "LINK_PAGE_KEY");
                         }
                     }
 

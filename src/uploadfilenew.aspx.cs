@@ -25,7 +25,7 @@ public partial class uploadfilenew : System.Web.UI.Page
             string photonamenew;
             photonamenew = Session["UserId"].ToString() + "_" + Request.QueryString["ptype"].ToString() + "_" + Request.QueryString["ctlid"].ToString() + extension;
 
-            string folder = Server.MapPath("tempphotos");
+            string folder = Server.MapPath("TempPhotos");
             savepath = (folder + "/" + photonamenew);
             try
             {

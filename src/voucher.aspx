@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="voucher.aspx.cs" Inherits="receipt"
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="voucher.aspx.cs" Inherits="voucher"
     EnableEventValidation="false" ScriptTimeout="30000000" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">

@@ -3,7 +3,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-public class frmFileUploader : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
+public partial class frmFileUploader
 {
     protected Image imgUpload;
     protected HtmlInputFile fileUploader;
@@ -11,16 +11,4 @@ public class frmFileUploader : System.Web.UI.Page, System.Web.SessionState.IRequ
     protected HtmlInputHidden hdPathValue;
     protected Label lblError;
     protected HtmlForm form1;
-
-    protected void Page_Load(object sender, EventArgs e)
-    {
-       
-    }
-    protected void upload_Click(object sender, EventArgs e)
-    {
-        UploadFile();
-    }
-    private void UploadFile()
-    {
-    }
 }

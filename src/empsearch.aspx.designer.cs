@@ -3,16 +3,10 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using System.Data.SqlClient;
-public class empsearch : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
+public partial class empsearch
 {
     protected DropDownList ddlDeptWUC;
     protected DropDownList ddlDesigWUC;
     protected HiddenField hdnControlId;
     protected HtmlForm form1;
-
-    protected void Page_Load(object sender, EventArgs e)
-    {
-
-    }
 }

@@ -1,0 +1,80 @@
+using System;
+using System.Configuration;
+using System.Data;
+using Npgsql;
+
+namespace NsCAPDAL
+{
+    /// <summary>
+    /// Opens connections to the CAP database (connection string "CAP") and runs parameterised SQL.
+    /// A command of several statements fills a DataSet as Table, Table1, Table2, ...
+    /// </summary>
+    internal static class DataHelper
+    {
+        internal static NpgsqlConnection Open()
+        {
+            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["CAP"];
+            if (settings == null || string.IsNullOrEmpty(settings.ConnectionString))
+                throw new ConfigurationErrorsException("The connection string \"CAP\" is not configured.");
+            NpgsqlConnection con = new NpgsqlConnection(settings.ConnectionString);
+            con.Open();
+            return con;
+        }
+
+        /// <summary>A parameter named as in the SQL without its '@'; null is sent as NULL.</summary>
+        internal static NpgsqlParameter P(string name, object value)
+        {
+            return new NpgsqlParameter(name, value ?? DBNull.Value);
+        }
+
+        internal static NpgsqlCommand Command(NpgsqlConnection con, string sql, NpgsqlParameter[] parameters)
+        {
+            NpgsqlCommand cmd = new NpgsqlCommand(sql, con);
+            if (parameters != null)
+                cmd.Parameters.AddRange(parameters);
+            return cmd;
+        }
+
+        internal static DataTable Fill(string sql, params NpgsqlParameter[] parameters)
+        {
+            using (NpgsqlConnection con = Open())
+            using (NpgsqlCommand cmd = Command(con, sql, parameters))
+            using (NpgsqlDataAdapter da = new NpgsqlDataAdapter(cmd))
+            {
+                DataTable dt = new DataTable();
+                da.Fill(dt);
+                return dt;
+            }
+        }
+
+        internal static DataSet FillSet(string sql, params NpgsqlParameter[] parameters)
+        {
+            using (NpgsqlConnection con = Open())
+            using (NpgsqlCommand cmd = Command(con, sql, parameters))
+            using (NpgsqlDataAdapter da = new NpgsqlDataAdapter(cmd))
+            {
+                DataSet ds = new DataSet();
+                da.Fill(ds);
+                return ds;
+            }
+        }
+
+        internal static object Scalar(string sql, params NpgsqlParameter[] parameters)
+        {
+            using (NpgsqlConnection con = Open())
+            using (NpgsqlCommand cmd = Command(con, sql, parameters))
+            {
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        internal static int Execute(string sql, params NpgsqlParameter[] parameters)
+        {
+            using (NpgsqlConnection con = Open())
+            using (NpgsqlCommand cmd = Command(con, sql, parameters))
+            {
+                return cmd.ExecuteNonQuery();
+            }
+        }
+    }
+}

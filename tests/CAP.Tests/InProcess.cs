@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+
+namespace CAP.Tests
+{
+    /// <summary>
+    /// Runs a page's code in this process, on the test database, with HttpContext.Current and its
+    /// session set as the page that leads there would leave them.
+    /// </summary>
+    public static class InProcess
+    {
+        public static readonly string SiteRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../src/"));
+
+        public static StringWriter Output;
+
+        public static HttpContext Context(string page, string query, IDictionary<string, object> session)
+        {
+            AppDomain.CurrentDomain.SetData(".appPath", SiteRoot);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            Output = new StringWriter();
+            var context = new HttpContext(new HttpRequest(page, Browser.Root + page, query ?? ""), new HttpResponse(Output));
+            var state = new HttpSessionStateContainer("test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(),
+                20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
+            SessionStateUtility.AddHttpSessionStateToContext(context, state);
+            foreach (var item in session) context.Session[item.Key] = item.Value;
+            HttpContext.Current = context;
+            return context;
+        }
+
+        /// <summary>Makes the page's code class with a new control in each control field, bound to the current context.</summary>
+        public static T Create<T>() where T : Control, new()
+        {
+            T control = new T();
+            for (Type t = typeof(T); t != typeof(Control); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (typeof(Control).IsAssignableFrom(f.FieldType) && f.GetValue(control) == null && !f.FieldType.IsAbstract)
+                        f.SetValue(control, Activator.CreateInstance(f.FieldType));
+                    else if (f.FieldType == typeof(HttpContext))
+                        f.SetValue(control, HttpContext.Current);
+                }
+            }
+            return control;
+        }
+
+        /// <summary>Runs a method of the page's code, such as Page_Load, as the page's life cycle would.</summary>
+        public static object Run(object page, string method, params object[] args)
+        {
+            try
+            {
+                return page.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                    .Invoke(page, args.Length == 0 ? new object[] { page, EventArgs.Empty } : args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+    }
+}
