@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Web;
@@ -18,10 +19,12 @@ namespace CAP.Tests
 
         public static StringWriter Output;
 
+        // Read before a page makes System.Web's configuration take over, which reads the runner's
+        // .exe.config instead of this assembly's; it is then added there.
+        private static readonly ConnectionStringSettings Database = ConfigurationManager.ConnectionStrings["CAP"];
+
         public static HttpContext Context(string page, string query, IDictionary<string, object> session)
         {
-            AppDomain.CurrentDomain.SetData(".appPath", SiteRoot);
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
             Output = new StringWriter();
             var context = new HttpContext(new HttpRequest(page, Browser.Root + page, query ?? ""), new HttpResponse(Output));
             var state = new HttpSessionStateContainer("test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(),
@@ -35,7 +38,12 @@ namespace CAP.Tests
         /// <summary>Makes the page's code class with a new control in each control field, bound to the current context.</summary>
         public static T Create<T>() where T : Control, new()
         {
+            AppDomain.CurrentDomain.SetData(".appPath", SiteRoot);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
             T control = new T();
+            if (ConfigurationManager.ConnectionStrings["CAP"] == null)
+                ConfigurationManager.ConnectionStrings.Add(Database);
+            HttpContext.Current.Handler = control as Page ?? new Page();
             for (Type t = typeof(T); t != typeof(Control); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
