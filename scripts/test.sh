@@ -5,10 +5,12 @@ ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 export MONO_IOMAP=all
 set -e
 dotnet build "$ROOT/tests/CAP.Tests/CAP.Tests.csproj" -nologo -v q
+dotnet build "$ROOT/stubs/TdsServer/TdsServer.csproj" -nologo -v q
 pg_ctlcluster 15 main start 2>/dev/null || true
 until pg_isready -h 127.0.0.1 -q; do sleep 0.5; done
 "$ROOT/scripts/stop.sh"
 su postgres -c "psql -qc 'drop database if exists cap with (force)'"
+su postgres -c "psql -qc 'drop database if exists capold with (force)'"
 "$ROOT/scripts/start.sh"
 set +e
 RUNNER="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe"

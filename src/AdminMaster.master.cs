@@ -35,8 +35,8 @@ public partial class AdminMaster : System.Web.UI.Page
         int dispscrid = 1;
         foreach (DataRow drScreen in dt.Rows)
         {
-            strscreens.Append("<tr ><td class='myBorderBottom'></td><td class='myBorderBottom'>&raquo;</td><td class='myBorderBottom'><a href='#' target='capIframe' onclick=\"ChangeLinkColor(this,'" + ParentFolder + "/" + drScreen["LinkPage"].ToString() + "')\" id='MenuLink" + dispscrid.ToString() + "' class='leftMenu'>");
-            strscreens.Append(drScreen["ScreenName"].ToString().ToUpper() + "</a></td></tr>");
+            strscreens.Append("<tr ><td class='myBorderBottom'></td><td class='myBorderBottom'>&raquo;</td><td class='myBorderBottom'><a href='#' target='capIframe' onclick=\"ChangeLinkColor(this,'" + ParentFolder + "/" + General.DecryptFromBase64String(drScreen["LinkPage"].ToString(), "LINK_PAGE_KEY") + "')\" id='MenuLink" + dispscrid.ToString() + "' class='leftMenu'>");
+            strscreens.Append(General.DecryptFromBase64String(drScreen["ScreenName"].ToString(), "SCREEN_NAME_KEY").Split('~')[0].ToUpper() + "</a></td></tr>");
             dispscrid++;
         }
         strscreens.Append("</table>");

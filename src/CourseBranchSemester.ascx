@@ -1,7 +1,18 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="CourseBranchSemester.ascx.cs"
     Inherits="CourseBranchSemester" %>
 
+<script type="text/javascript" src="javascript/jquery/jquery.min.js"></script>
 <script language="javascript" type="text/javascript">
+    function CBSCourseOnChange()
+    {
+        _fillBranches(parseInt($('#<%=ddlCourse.ClientID %>').val(), 10));
+    }
+
+    function CBSBranchOnChange()
+    {
+        _fillSections();
+    }
+
     function _fillBranches(CourseId)
     {
         var ctlcourse = $('#<%=ddlCourse.ClientID %>').val();        

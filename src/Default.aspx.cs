@@ -31,6 +31,8 @@ public partial class _Default : System.Web.UI.Page
     protected global::System.Web.UI.HtmlControls.HtmlForm form1;
     protected void Page_Load(object sender, EventArgs e)
     {
+        lblError.Text = String.Empty;
+        lblError1.Text = String.Empty;
         try
         {
             if (Request.QueryString["Usercode"] != null && Request.QueryString["Password"] != null && Request.QueryString["Category"] != null)
@@ -67,8 +69,6 @@ public partial class _Default : System.Web.UI.Page
         catch (Exception)
         {
         }
-        lblError.Text = String.Empty;
-        lblError1.Text = String.Empty;
 
 
         Response.Buffer = true;

@@ -66,15 +66,17 @@ public class General
         return EncryptFromBase64String(text, DefaultKey);
     }
 
-    /// <summary>AES with a key and IV drawn from the key string, written as Base64; the same text and key always give the same cipher text.</summary>
+    /// <summary>
+    /// AES with a key and IV drawn from the key string, written as Base64; the same text and key
+    /// always give the same cipher text. Empty text too gives a cipher text, so that it never
+    /// matches an empty one.
+    /// </summary>
     public static string EncryptFromBase64String(string text, string key)
     {
-        if (string.IsNullOrEmpty(text))
-            return "";
         using (SymmetricAlgorithm aes = CreateCipher(key))
         using (ICryptoTransform enc = aes.CreateEncryptor())
         {
-            byte[] plain = Encoding.UTF8.GetBytes(text);
+            byte[] plain = Encoding.UTF8.GetBytes(text ?? "");
             return Convert.ToBase64String(enc.TransformFinalBlock(plain, 0, plain.Length));
         }
     }

@@ -89,11 +89,10 @@ public partial class WUCBatchYear : System.Web.UI.UserControl
             }
         }
         // Pads the batch list with alumni years below the last batch read, each with value -1.
-        // Example: last batch 2020, startBatch 2018 gives 2019, 2018 and 2017, since the decrement
-        // runs before the append.
+        // Example: last batch 2020, startBatch 2018 gives 2019 and 2018; the list ends at startBatch.
         if (startBatch > 0 && batchYear > 0)
         {
-            while (batchYear >= startBatch)
+            while (batchYear > startBatch)
             {
                 batchYear--;
                 sb.Append("<option value='-1' title='Alumni'>" + batchYear + "</option>");

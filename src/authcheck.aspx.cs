@@ -117,7 +117,7 @@ public class authcheck : System.Web.UI.Page, System.Web.SessionState.IRequiresSe
         }
         else
         {
-            ScriptManager.RegisterStartupScript(Page, GetType(), "Invalid", "alert('Invalid key...retry')", true);
+            ScriptManager.RegisterStartupScript(Page, GetType(), "Invalid", "alert('Invalid key...retry');", true);
         }
        
     }

@@ -1,11 +1,16 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="voucher.aspx.cs" Inherits="voucher"
-    EnableEventValidation="false" ScriptTimeout="30000000" %>
+    EnableEventValidation="false" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
     <title>receipt</title>
     <link href="Styles/report.css" rel="stylesheet" type="text/css" />
+    <script type="text/javascript">
+        function _onBodyLoad() {
+            window.print();
+        }
+    </script>
 </head>
 <body onload="_onBodyLoad()">
     <form id="form1" runat="server">

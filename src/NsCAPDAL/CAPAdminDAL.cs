@@ -13,8 +13,8 @@ namespace NsCAPDAL
     {
         private const string InvalidLogin = "Invalid login id/password";
 
-        // A level 1 user (administrator) sees every course, branch and semester.
-        private const string IsAdmin = "EXISTS (SELECT 1 FROM employees WHERE employeeid = @userid AND levelid = 1)";
+        // A level 1 user (administrator), and the chairman (user -1), sees every course, branch and semester.
+        private const string IsAdmin = "(@userid = -1 OR EXISTS (SELECT 1 FROM employees WHERE employeeid = @userid AND levelid = 1))";
 
         private const string CollegeColumns =
             @"c.collegename AS ""CollegeName"", c.collegeaddress AS ""CollegeAddress"", c.collegecode AS ""CollegeCode"",

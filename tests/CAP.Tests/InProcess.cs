@@ -52,6 +52,12 @@ namespace CAP.Tests
                         f.SetValue(control, Activator.CreateInstance(f.FieldType));
                     else if (f.FieldType == typeof(HttpContext))
                         f.SetValue(control, HttpContext.Current);
+                    else if (f.FieldType == typeof(HttpRequest))
+                        f.SetValue(control, HttpContext.Current.Request);
+                    else if (f.FieldType == typeof(HttpResponse))
+                        f.SetValue(control, HttpContext.Current.Response);
+                    else if (f.FieldType == typeof(System.Web.Caching.Cache))
+                        f.SetValue(control, HttpRuntime.Cache);
                 }
             }
             return control;
