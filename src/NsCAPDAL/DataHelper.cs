@@ -13,10 +13,7 @@ namespace NsCAPDAL
     {
         internal static NpgsqlConnection Open()
         {
-            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["CAP"];
-            if (settings == null || string.IsNullOrEmpty(settings.ConnectionString))
-                throw new ConfigurationErrorsException("The connection string \"CAP\" is not configured.");
-            NpgsqlConnection con = new NpgsqlConnection(settings.ConnectionString);
+            NpgsqlConnection con = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["CAP"].ConnectionString);
             con.Open();
             return con;
         }
@@ -30,21 +27,13 @@ namespace NsCAPDAL
         internal static NpgsqlCommand Command(NpgsqlConnection con, string sql, NpgsqlParameter[] parameters)
         {
             NpgsqlCommand cmd = new NpgsqlCommand(sql, con);
-            if (parameters != null)
-                cmd.Parameters.AddRange(parameters);
+            cmd.Parameters.AddRange(parameters);
             return cmd;
         }
 
         internal static DataTable Fill(string sql, params NpgsqlParameter[] parameters)
         {
-            using (NpgsqlConnection con = Open())
-            using (NpgsqlCommand cmd = Command(con, sql, parameters))
-            using (NpgsqlDataAdapter da = new NpgsqlDataAdapter(cmd))
-            {
-                DataTable dt = new DataTable();
-                da.Fill(dt);
-                return dt;
-            }
+            return FillSet(sql, parameters).Tables[0];
         }
 
         internal static DataSet FillSet(string sql, params NpgsqlParameter[] parameters)

@@ -13,11 +13,9 @@ using ZXing.Common;
 /// </summary>
 public class LinebarcodeGenerator
 {
-    private readonly DataTable report;
-
+    /// <summary>The report whose rows get barcodes; each one is drawn from its own text.</summary>
     public LinebarcodeGenerator(DataTable report)
     {
-        this.report = report;
     }
 
     public string Generator(string text)

@@ -17,7 +17,14 @@ namespace CAP.Tests
     {
         public static readonly string SiteRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../src/"));
 
-        public static StringWriter Output;
+        private static StringWriter Output;
+
+        /// <summary>What the page's Response wrote, files sent included.</summary>
+        public static string Answer()
+        {
+            HttpContext.Current.Response.Flush();
+            return Output.ToString();
+        }
 
         // Read before a page makes System.Web's configuration take over, which reads the runner's
         // .exe.config instead of this assembly's; it is then added there.
@@ -26,7 +33,7 @@ namespace CAP.Tests
         public static HttpContext Context(string page, string query, IDictionary<string, object> session)
         {
             Output = new StringWriter();
-            var context = new HttpContext(new HttpRequest(page, Browser.Root + page, query ?? ""), new HttpResponse(Output));
+            var context = new HttpContext(new SiteRequest(page, query ?? "", Output));
             var state = new HttpSessionStateContainer("test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(),
                 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
             SessionStateUtility.AddHttpSessionStateToContext(context, state);
@@ -61,6 +68,27 @@ namespace CAP.Tests
                 }
             }
             return control;
+        }
+
+        /// <summary>A request whose paths map into the site folder and whose answer, files sent included, goes to Output.</summary>
+        private class SiteRequest : System.Web.Hosting.SimpleWorkerRequest
+        {
+            private readonly TextWriter output;
+
+            public SiteRequest(string page, string query, TextWriter output) : base("/", SiteRoot, page, query, output)
+            {
+                this.output = output;
+            }
+
+            public override string MapPath(string virtualPath)
+            {
+                return Path.Combine(SiteRoot, virtualPath.TrimStart('/'));
+            }
+
+            public override void SendResponseFromFile(string filename, long offset, long length)
+            {
+                output.Write(File.ReadAllText(filename));
+            }
         }
 
         /// <summary>Runs a method of the page's code, such as Page_Load, as the page's life cycle would.</summary>

@@ -74,7 +74,7 @@ namespace CAP.Tests
         {
             InProcess.Context("getuserpermissions.aspx", query, session);
             InProcess.Run(InProcess.Create<getuserpermissions>(), "Page_Load");
-            return InProcess.Output.ToString();
+            return InProcess.Answer();
         }
 
         [Fact]

@@ -144,13 +144,13 @@ namespace CAP.Tests
             Assert.Contains("3.25HC1A0502</td>", html);
         }
 
-        /// <summary>The id card branches draw barcodes under the site folder, so they run with a request that maps paths there.</summary>
+        /// <summary>The id card branches draw their barcodes into the site folder.</summary>
         [Theory]
         [InlineData("NSR_PRINTIDCARD", "NORTHFIELD ACADEMIES")]
         [InlineData("GNM_PRINTIDCARD", "RIVERBEND POLYTECHNIC")]
         public void PrintReportWritesIdCardsWithHeaderAndBarcode(string code, string heading)
         {
-            SiteContext("printreport.aspx", "tblid=T7", new Dictionary<string, object>(Report) { { "Code", code } });
+            InProcess.Context("printreport.aspx", "tblid=T7", new Dictionary<string, object>(Report) { { "Code", code } });
             printreport page = InProcess.Create<printreport>();
             InProcess.Run(page, "Page_Load");
 
@@ -170,11 +170,11 @@ namespace CAP.Tests
             File.WriteAllText(file, "%PDF-1.4 report");
             try
             {
-                SiteRequest request = SiteContext("exporttoexcel.aspx", "", new Dictionary<string, object> { { "filename", file } });
+                InProcess.Context("exporttoexcel.aspx", "", new Dictionary<string, object> { { "filename", file } });
                 exporttoexcel page = InProcess.Create<exporttoexcel>();
                 Catch(() => InProcess.Run(page, "Page_Load"));
                 Assert.Equal("attachment; filename=" + file, HttpContext.Current.Response.Headers["Content-Disposition"]);
-                Assert.Equal("%PDF-1.4 report", request.Output.ToString());
+                Assert.Equal("%PDF-1.4 report", InProcess.Answer());
             }
             finally
             {
@@ -192,8 +192,8 @@ namespace CAP.Tests
             HttpRuntime.Cache.Remove("Report");
             Assert.Equal("application/vnd.xls", HttpContext.Current.Response.ContentType);
             Assert.Equal("attachment;filename=Marks.xls", HttpContext.Current.Response.Headers["content-disposition"]);
-            Assert.Contains("<td>HTNO</td>", InProcess.Output.ToString());
-            Assert.Contains("<td>25HC1A0501</td>", InProcess.Output.ToString());
+            Assert.Contains("<td>HTNO</td>", InProcess.Answer());
+            Assert.Contains("<td>25HC1A0501</td>", InProcess.Answer());
         }
 
         private const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
@@ -208,44 +208,6 @@ namespace CAP.Tests
         {
             try { action(); }
             catch (System.Threading.ThreadAbortException) { System.Threading.Thread.ResetAbort(); }
-        }
-
-        /// <summary>
-        /// Like InProcess.Context, on a request whose paths map into the site folder and whose
-        /// answer, files sent included, is kept in Output.
-        /// </summary>
-        private static SiteRequest SiteContext(string page, string query, IDictionary<string, object> session)
-        {
-            var request = new SiteRequest(page, query);
-            var context = new HttpContext(request);
-            var state = new HttpSessionStateContainer("test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(),
-                20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
-            SessionStateUtility.AddHttpSessionStateToContext(context, state);
-            foreach (var item in session) context.Session[item.Key] = item.Value;
-            HttpContext.Current = context;
-            return request;
-        }
-
-        private class SiteRequest : SimpleWorkerRequest
-        {
-            public readonly StringWriter Output;
-
-            public SiteRequest(string page, string query) : this(page, query, new StringWriter()) { }
-
-            private SiteRequest(string page, string query, StringWriter output) : base("/", InProcess.SiteRoot, page, query, output)
-            {
-                Output = output;
-            }
-
-            public override string MapPath(string virtualPath)
-            {
-                return Path.Combine(InProcess.SiteRoot, virtualPath.TrimStart('/'));
-            }
-
-            public override void SendResponseFromFile(string filename, long offset, long length)
-            {
-                Output.Write(File.ReadAllText(filename));
-            }
         }
     }
 }
