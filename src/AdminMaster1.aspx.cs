@@ -47,6 +47,7 @@ public partial class AdminMaster1 : System.Web.UI.Page
         sb.Append("<tr><td align='center' height='25' class='LeftMenuHead'><b>" + MenuHeading.ToUpper() + "</b></td></tr>");
         int index = 1;
         StringBuilder sbDivs = new StringBuilder();
+        ParentFolder = ParentFolder.Replace("Central Stores", "Stores");
         foreach (DataRow dr in dtScreens.Select("flag='Y'", "screenname"))
         {
             int ScreenId = Convert.ToInt16(dr["ScreenId"]);            
@@ -60,7 +61,6 @@ public partial class AdminMaster1 : System.Web.UI.Page
                     MenuHeading = MenuHeading.Replace("Staff", "Employee");
                     MenuHeading = MenuHeading.Replace("Fee Payments", "Feepayments");
                     MenuHeading = MenuHeading.Replace("Central Stores", "Stores");
-                    ParentFolder = ParentFolder.Replace("Central Stores", "Stores");
                     sbDivs.Append(FillSubLinks(drSubScreens, MenuHeading, ScreenId));
                     sb.Append("<tr class='menuLinkBG' onmouseover=\"_OnMouseOver(" + ScreenId + ",this," + recordCount + ")\"   onmouseout='_OnMouseOut(" + dr["ScreenId"].ToString() + ",this)' width='100%'>");
                     sb.Append("<td ><div align='left' ><table cellspacing='0' cellpadding='2' ><tr><td><img src='CollegeImages/arrowButton2.gif' height='10px' width='10px'/></td><td  style='height:20px;width:95%'>");

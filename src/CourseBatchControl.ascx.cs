@@ -40,7 +40,7 @@ public partial class CourseBatchControl : System.Web.UI.UserControl
             if (Session["LevelId"] != null && Session["UserId"] != null)
             {
                 int levelId = Convert.ToInt16(Session["LevelId"]);
-                int userId = Convert.ToInt16(Session["UserId"]);
+                int userId = Convert.ToInt32(Session["UserId"]);
                 DataTable d = new DataTable();
 
                 if (levelId > 1)
@@ -78,8 +78,12 @@ public partial class CourseBatchControl : System.Web.UI.UserControl
 
         if (HttpContext.Current.Session["UserId"] != null)
         {
-            int userId = Convert.ToInt16(HttpContext.Current.Session["UserId"]);
+            int userId = Convert.ToInt32(HttpContext.Current.Session["UserId"]);
             ds = objAdmin.GetUserBranchesAndSemesters(userId, courseId);
+        }
+        else
+        {
+            return strs;
         }
 
             sb.Append("<select id='utclddlBranch' ");

@@ -43,7 +43,7 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
                     {
                         if (LevelId != 1)
                         {
-                            User_Id = Convert.ToInt16(Session["UserId"]);
+                            User_Id = Convert.ToInt32(Session["UserId"]);
                             dtCourses = dalCustom.GetUserCourses(User_Id);
                         }
                         else
@@ -164,8 +164,10 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
                     ddlCourse.Style.Add("z-index", "-1");
                 }
             }
-            catch (Exception ex)
-            { }
+            catch (Exception)
+            {
+                throw;
+            }
         }
     }
     [AjaxMethod(HttpSessionStateRequirement.ReadWrite)]
@@ -181,7 +183,7 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
             }
             else
             {
-                dsCustom = dalCustom.GetUserBranchesAndSemesters(Convert.ToInt16(System.Web.HttpContext.Current.Session["UserId"]), CourseId);
+                dsCustom = dalCustom.GetUserBranchesAndSemesters(Convert.ToInt32(System.Web.HttpContext.Current.Session["UserId"]), CourseId);
             }
         }
         return dsCustom;

@@ -35,23 +35,23 @@ public partial class _Default : System.Web.UI.Page
         lblError1.Text = String.Empty;
         try
         {
-            if (Request.QueryString["Usercode"] != null && Request.QueryString["Password"] != null && Request.QueryString["Category"] != null)
+            if (Request.Form["Usercode"] != null && Request.Form["Password"] != null && Request.Form["Category"] != null)
             {
-                string hexString = Request.QueryString["Password"].ToString();
+                string hexString = Request.Form["Password"].ToString();
                 byte[] bytes = new byte[hexString.Length / 2];
                 for (int i = 0; i < bytes.Length; i++)
                     bytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
                 string Password = System.Text.Encoding.Unicode.GetString(bytes);
 
-                if (Request.QueryString["Category"].ToString() == "E")
+                if (Request.Form["Category"].ToString() == "E")
                 {
-                    txtId1.Text = Request.QueryString["Usercode"].ToString();
+                    txtId1.Text = Request.Form["Usercode"].ToString();
                     txtPwd1.Text = Password;
                     imgBtn1_Click(null, null);
                 }
-                else if (Request.QueryString["Category"].ToString() == "S")
+                else if (Request.Form["Category"].ToString() == "S")
                 {
-                    txtId2.Text = Request.QueryString["Usercode"].ToString();
+                    txtId2.Text = Request.Form["Usercode"].ToString();
                     txtPwd2.Text = Password;
                     imgBtn2_Click(null, null);
                 }
@@ -142,8 +142,8 @@ public partial class _Default : System.Web.UI.Page
                     DateTime EndDate = Convert.ToDateTime(eDate);
                     int Diffdays = DaysBetween(StartDate, EndDate);
 
-                    int userID = Convert.ToInt16(dr["EmployeeId"]);                    
-                    if (Session["UserId"] == null || Convert.ToInt16(Session["UserId"]) == userID)
+                    int userID = Convert.ToInt32(dr["EmployeeId"]);                    
+                    if (Session["UserId"] == null || Convert.ToInt32(Session["UserId"]) == userID)
                     {
                         DataTable dt1 = obj.GetSMSDetails();
                         if (dt1 != null && dt1.Rows.Count > 0)
@@ -255,7 +255,6 @@ public partial class _Default : System.Web.UI.Page
     }
     protected void imgBtn3_Click(object sender, ImageClickEventArgs e)
     {
-        Session.Clear();
         string pwd = General.EncryptFromBase64String(txtPwd3.Text);
         NsCAPDAL.CAPAdminDAL obj = new NsCAPDAL.CAPAdminDAL();
         string error = "";
@@ -273,12 +272,13 @@ public partial class _Default : System.Web.UI.Page
         }
         if (Session["LevelId"] != null)
         {
-            lblError1.Text = "Please log out staff login";
+            lblError2.Text = "Please log out staff login";
             return;
         }
         DataRow dr = dt.Rows[0];
         if (Session["UserId"] == null || Session["UserId"].ToString() == dr["studentid"].ToString())
         {
+            Session.Clear();
             string str = FormsAuthentication.Encrypt(new FormsAuthenticationTicket(("ParentServerCookie" + txtId3.Text + "_" + General.ConvertUTCTimeToIndianTime().ToString("ddMMyyhhmmss")), false, 60));
             Response.Cookies.Add(new HttpCookie(FormsAuthentication.FormsCookieName, str));
 
@@ -296,7 +296,7 @@ public partial class _Default : System.Web.UI.Page
         }
         else
         {
-            lblError1.Text = "Please log out other student login";
+            lblError2.Text = "Please log out other student login";
         }
     }
     private int DaysBetween(DateTime d1, DateTime d2)

@@ -16,11 +16,11 @@ public partial class ExamTypes : System.Web.UI.UserControl
 
 	protected void Page_Load(object sender, EventArgs e)
 	{
+        // Registers this control, on every request, so client script can call GetInternalExams.
+        Ajax.Utility.RegisterTypeForAjax(typeof(ExamTypes));
         if (!IsPostBack)
         {
-            // Registers this control so client script can call GetInternalExams; the exam list
-            // starts hidden until a radio fills it.
-            Ajax.Utility.RegisterTypeForAjax(typeof(ExamTypes));
+            // The exam list starts hidden until a radio fills it.
             ddlExam.Style.Add("display", "none");
             // Internal passes 'I' to the script; External passes nothing. The page's own handler
             // text is appended after.

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
@@ -27,10 +28,10 @@ public partial class MyTest : System.Web.UI.Page
             sbResult.Append("<tr><td>");
             sbResult.Append(dr["OrderId"].ToString());
             sbResult.Append("</td><td>");
-            sbResult.Append(dr["ShipName"].ToString());
+            sbResult.Append(HttpUtility.HtmlEncode(dr["ShipName"].ToString()));
             sbResult.Append("</td><td>");
 
-            sbResult.Append(dr["ShipAddress"].ToString());
+            sbResult.Append(HttpUtility.HtmlEncode(dr["ShipAddress"].ToString()));
             sbResult.Append("</td></tr>");
         }
         sbResult.Append("</table>");

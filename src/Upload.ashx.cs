@@ -42,7 +42,7 @@ public class Upload : IHttpHandler, System.Web.SessionState.IRequiresSessionStat
                 string _fileSavePath = savepath + "\\" + _nwFileName;
                 postedFile.SaveAs(_fileSavePath);
 
-                context.Response.Write(savepath + "\\" + filename);
+                context.Response.Write(savepath + "\\" + _nwFileName);
                 context.Response.StatusCode = 200;
             }
         }

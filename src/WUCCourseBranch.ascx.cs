@@ -29,7 +29,7 @@ public partial class WUCCourseBranch : System.Web.UI.UserControl
                 DataTable dtCourses = new DataTable();
                 if (LevelId > 1)
                 {
-                    int UserId = Convert.ToInt16(Session["UserId"]);
+                    int UserId = Convert.ToInt32(Session["UserId"]);
                     dtCourses = objAdmin.GetUserCourses(UserId);
                 }
                 else
@@ -56,7 +56,7 @@ public partial class WUCCourseBranch : System.Web.UI.UserControl
         StringBuilder sbData = new StringBuilder();
             if (System.Web.HttpContext.Current.Session["UserId"] != null)
             {
-                int UserId = Convert.ToInt16(System.Web.HttpContext.Current.Session["UserId"]);
+                int UserId = Convert.ToInt32(System.Web.HttpContext.Current.Session["UserId"]);
                 sbData.Append(objGen.ShowEmployeeBranchAndYear(courseId, "WUC", branchChangeMethod, semesterChangeMethod, UserId).ToString());                
             }
             else

@@ -18,7 +18,7 @@ public class exporttoexcel  : System.Web.UI.Page, System.Web.SessionState.IRequi
             if (Session["filename"] != null)
             {
                 string path = Session["filename"].ToString();
-                System.Web.HttpContext.Current.Response.ContentType = "Application/.pdf";
+                System.Web.HttpContext.Current.Response.ContentType = "application/pdf";
                 System.Web.HttpContext.Current.Response.AppendHeader("Content-Disposition", "attachment; filename=" + path);
                 System.Web.HttpContext.Current.Response.TransmitFile(path);
                 System.Web.HttpContext.Current.Response.Flush();
@@ -37,7 +37,7 @@ public class exporttoexcel  : System.Web.UI.Page, System.Web.SessionState.IRequi
         System.IO.StringWriter stringWrite = new System.IO.StringWriter();
         System.Web.UI.HtmlTextWriter htmlWrite = new HtmlTextWriter(stringWrite);
         DataGrid DataGrid1 = new DataGrid();
-        DataGrid1.DataSource = (DataSet)Cache["Report"];
+        DataGrid1.DataSource = (DataSet)Session["Report"];
         DataGrid1.DataBind();
 
         DataGrid1.HeaderStyle.BackColor = System.Drawing.Color.LightBlue;

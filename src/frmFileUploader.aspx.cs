@@ -42,7 +42,7 @@ public partial class frmFileUploader : System.Web.UI.Page
                     int fileCount = dir.GetFiles().Length + 1;
 
                    
-                    String imgFileName = "\\temp" + fileCount + uploadFileExt;
+                    String imgFileName = "\\temp" + fileCount + "_" + Guid.NewGuid().ToString("N") + uploadFileExt;
                   String strPath1 = "..\\TempPhotos" + imgFileName;
 
 

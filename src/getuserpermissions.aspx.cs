@@ -15,7 +15,7 @@ public partial class getuserpermissions : System.Web.UI.Page
                 int UserId, LevelId, ScreenId;
                 if (Session["LevelId"] != null)
                 {
-                    UserId = Convert.ToInt16(Session["UserId"]);
+                    UserId = Convert.ToInt32(Session["UserId"]);
                     LevelId = Convert.ToInt16(Session["LevelId"]);
                     if (LevelId > 1)
                     {

@@ -77,7 +77,7 @@ public partial class main : System.Web.UI.Page
                                 rowcounter++;
                             }
                         }
-                        strMenu.Append("<tr>");
+                        strMenu.Append("</tr>");
 
                         links.Append("<td class='bulletArrow'>&nbsp;</td><td align='left'><a href='#' id='a1000' class='menuLink' ");
                         links.Append("onclick=\"LoadLinks(1000)\" style='color:Red'>Dashboard</a></td>");
@@ -161,8 +161,8 @@ public partial class main : System.Web.UI.Page
     {
         ParentFolder = ParentFolder.Replace("CENTRAL STORES", "Stores");
         ParentFolder = ParentFolder.Replace("DEPARTMENT STORES", "Stores");
-        ParentFolder = ParentFolder.Replace("Administration", "Admin");
-        ParentFolder = ParentFolder.Replace("Staff", "Employee");
+        ParentFolder = ParentFolder.Replace("ADMINISTRATION", "Admin");
+        ParentFolder = ParentFolder.Replace("STAFF", "Employee");
         ParentFolder = ParentFolder.Replace("FEE PAYMENTS","FeePayments");
 
 
@@ -218,8 +218,8 @@ public partial class main : System.Web.UI.Page
                 int subLength = drSubScreens.Length;
                 if (subLength > 0)
                 {
-                    ParentFolder = ParentFolder.Replace("Administration", "Admin"); 
-                    ParentFolder = ParentFolder.Replace("Staff","Employee");
+                    ParentFolder = ParentFolder.Replace("ADMINISTRATION", "Admin"); 
+                    ParentFolder = ParentFolder.Replace("STAFF","Employee");
                     subLinks.Append(FillSubLinks(drSubScreens, ParentFolder, scrid));
 
                  

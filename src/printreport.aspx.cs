@@ -99,14 +99,15 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                     dtrecords = dtrecordcount;
                     dsresult.Tables.Add(dtrecords);
                     dsresult.Tables[0].ImportRow(dr);
+                    dsresult.EnforceConstraints = false;
                     dsresult.Tables[0].PrimaryKey = new DataColumn[2] { dsresult.Tables[0].Columns["HTNO"], dsresult.Tables[0].Columns["StudID"] };
                     string Imagename = "";
 
-                    dp.Course = dsresult.Tables[0].Rows[0]["Course"].ToString();
-                    dp.YearSem = dsresult.Tables[0].Rows[0]["YearSem"].ToString();
-                    dp.PractGroup = dsresult.Tables[0].Rows[0]["PreExGroup"].ToString();
-                    dp.RegulationYear = dsresult.Tables[0].Rows[0]["Regulation"].ToString();
-                    dp.ElectiveSub = dsresult.Tables[0].Rows[0]["ElectiveSub"].ToString();
+                    dp.Course = dr["Course"].ToString();
+                    dp.YearSem = dr["YearSem"].ToString();
+                    dp.PractGroup = dr["PreExGroup"].ToString();
+                    dp.RegulationYear = dr["Regulation"].ToString();
+                    dp.ElectiveSub = dr["ElectiveSub"].ToString();
 
                     foreach (DataRow drr in dsresult.Tables["Table1"].Rows)
                     {
@@ -123,7 +124,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                         int recordscount = 0;
                         foreach (DataRow drt in ds.Tables[0].Rows)
                         {
-                            if (drt["r.htno"].ToString() != "" || drt["r.htno"].ToString() != null)
+                            if (drt["r.htno"].ToString() != "" && drt["r.htno"].ToString() == drr["HTNO"].ToString())
                             {
                                 sbparta.Append("<tr width ='100%'>");
                                 sbparta.Append("<td width='15%' ><p style=\" word-break: break-all; font-size: 8pt;word-wrap: break-word;height: 8%;padding-top:6px; text-align: center;font-weight: bold;\">");
@@ -141,7 +142,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                                     recordscount++;
                                     break;
                                 }
-                                sbparta.Append(drr["NAME"].ToString());
+                                sbparta.Append(HttpUtility.HtmlEncode(drr["NAME"].ToString()));
                                 sbparta.Append("<div style=\"height:8px\"></div></td>");
                                 sbparta.Append("<td width='10%' ><div style=\"height:8px\"></div>");
                                 sbparta.Append(drr["gender"].ToString() == "M" ? "Male" : "Female");
@@ -315,14 +316,15 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                     dtrecords = dtrecordcount;
                     dsresult.Tables.Add(dtrecords);
                     dsresult.Tables[0].ImportRow(dr);
+                    dsresult.EnforceConstraints = false;
                     dsresult.Tables[0].PrimaryKey = new DataColumn[2] { dsresult.Tables[0].Columns["HTNO"], dsresult.Tables[0].Columns["StudID"] };
                     string Imagename = "";
 
-                    dp.Course = dsresult.Tables[0].Rows[0]["Course"].ToString();
-                    dp.YearSem = dsresult.Tables[0].Rows[0]["YearSem"].ToString();
-                    dp.PractGroup = dsresult.Tables[0].Rows[0]["PreExGroup"].ToString();
-                    dp.RegulationYear = dsresult.Tables[0].Rows[0]["Regulation"].ToString();
-                    dp.ElectiveSub = dsresult.Tables[0].Rows[0]["ElectiveSub"].ToString();
+                    dp.Course = dr["Course"].ToString();
+                    dp.YearSem = dr["YearSem"].ToString();
+                    dp.PractGroup = dr["PreExGroup"].ToString();
+                    dp.RegulationYear = dr["Regulation"].ToString();
+                    dp.ElectiveSub = dr["ElectiveSub"].ToString();
 
                     foreach (DataRow drr in dsresult.Tables["Table1"].Rows)
                     {
@@ -339,7 +341,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                         int recordscount = 0;
                         foreach (DataRow drt in ds.Tables[0].Rows)
                         {
-                            if (drt["r.htno"].ToString() != "" || drt["r.htno"].ToString() != null)
+                            if (drt["r.htno"].ToString() != "" && drt["r.htno"].ToString() == drr["HTNO"].ToString())
                             {
                                 sbparta.Append("<tr width ='100%'>");
                                 sbparta.Append("<td width='15%' ><p style=\" word-break: break-all; font-size: 8pt;word-wrap: break-word;height: 8%;padding-top:6px; text-align: center;font-weight: bold;\">");
@@ -357,7 +359,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                                     recordscount++;
                                     break;
                                 }
-                                sbparta.Append(drr["NAME"].ToString());
+                                sbparta.Append(HttpUtility.HtmlEncode(drr["NAME"].ToString()));
                                 sbparta.Append("<div style=\"height:8px\"></div></td>");
                                 sbparta.Append("<td width='10%' ><div style=\"height:8px\"></div>");
                                 sbparta.Append(drr["gender"].ToString() == "M" ? "Male" : "Female");
@@ -591,7 +593,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                 sb.Append("<tr>");
                 sb.Append("<td align=\"center\" >");
                 sb.Append(" <label style=\"text-align: center; font-size: 16px;\" runat=\"server\" ");
-                sb.Append("id=\"lblHeader\" class=\"lblStyle\"><u><%=Session[\"RPTHeader\"] %></u></label>");
+                sb.Append("id=\"lblHeader\" class=\"lblStyle\"><u>" + Session["RPTHeader"] + "</u></label>");
                 sb.Append("</td>");
                 sb.Append("</tr>");
 
@@ -627,7 +629,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                     sb.Append("<tr>");
                     sb.Append("<td align=\"center\" >");
                     sb.Append(" <label style=\"text-align: center; font-size: 16px;\" runat=\"server\" ");
-                    sb.Append("id=\"lblHeader\" class=\"lblStyle\"><u><%=Session[\"RPTHeader\"] %></u></label>");
+                    sb.Append("id=\"lblHeader\" class=\"lblStyle\"><u>" + Session["RPTHeader"] + "</u></label>");
                     sb.Append("</td>");
                     sb.Append("</tr>");
 
@@ -652,7 +654,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                     sb.Append("<tr>");
                     sb.Append("<td colspan=\"2\" style=\"font-size: 18px; font-weight: bold;\" align=\"center\">");
                     if (Session["RPTCOLLEGENAME"].ToString() != "")
-                        sb.Append(Session["RPTCOLLEGENAME"].ToString() + '(' + getheaderLabel());
+                        sb.Append(Session["RPTCOLLEGENAME"].ToString() + '(' + getheaderLabel() + ')');
                     sb.Append("</td>");
                     sb.Append("</tr>");
                     sb.Append("</table></td></tr>");
@@ -660,7 +662,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                     sb.Append("<tr>");
                     sb.Append("<td align=\"center\" colspan=\"2\">");
                     sb.Append(" <label style=\"text-align: center; font-size: 16px;\" runat=\"server\" ");
-                    sb.Append("id=\"lblHeader\" class=\"lblStyle\"><u><%=Session[\"RPTHeader\"] %></u></label>");
+                    sb.Append("id=\"lblHeader\" class=\"lblStyle\"><u>" + Session["RPTHeader"] + "</u></label>");
                     sb.Append("&nbsp;:&nbsp;<b><label runat=\"server\" id=\"lblDateandSes\" class=\"lblStyle\">");
                     sb.Append("</label></b>");
                     sb.Append("</td>");

@@ -15,6 +15,7 @@ public partial class uploadfilenew : System.Web.UI.Page
     }
     protected void btnUpload_Click(object sender, EventArgs e)
     {
+        lblError.Text = string.Empty;
 
         if ((filePlan.PostedFile.FileName != string.Empty) && (Request.QueryString["ctlid"] != null) && (Request.QueryString["ptype"] != null))
         {
@@ -23,6 +24,11 @@ public partial class uploadfilenew : System.Web.UI.Page
             string fileName = filePlan.PostedFile.FileName;
             extension = System.IO.Path.GetExtension(filePlan.PostedFile.FileName).ToLower();
             string photonamenew;
+            if (Session["UserId"] == null)
+            {
+                lblError.Text = "Session has expired";
+                return;
+            }
             photonamenew = Session["UserId"].ToString() + "_" + Request.QueryString["ptype"].ToString() + "_" + Request.QueryString["ctlid"].ToString() + extension;
 
             string folder = Server.MapPath("TempPhotos");
@@ -30,7 +36,9 @@ public partial class uploadfilenew : System.Web.UI.Page
             try
             {
                 string fullFolder = System.IO.Path.GetFullPath(folder).TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
-                if (!System.IO.Path.GetFullPath(savepath).StartsWith(fullFolder, StringComparison.OrdinalIgnoreCase))
+                if (extension != ".jpg" && extension != ".gif" && extension != ".jpeg")
+                    lblError.Text = "Please select files with extension 'jpg' or 'gif'";
+                else if (!System.IO.Path.GetFullPath(savepath).StartsWith(fullFolder, StringComparison.OrdinalIgnoreCase))
                     lblError.Text = "Invalid file name.";
                 else
                     filePlan.PostedFile.SaveAs(savepath);

@@ -324,7 +324,7 @@ namespace NsCAPDAL
         // ---- Printed report ----
 
         /// <summary>
-        /// Table: the college, exam date and session, and the first hall ticket (r.htno);
+        /// Table: the college, exam date and session, with a row per hall ticket (r.htno);
         /// Table1: a row per student; Table2: the name printed under the signatures;
         /// Table3: studentsReporting.
         /// </summary>
@@ -333,9 +333,11 @@ namespace NsCAPDAL
             return DataHelper.FillSet(
                 @"SELECT c.collegename AS ""CollegeName"", c.collegecode AS ""CollegeCode"",
                          to_char(rc.examdate, 'DD-Mon-YYYY') AS ""examdate"", rc.strsession AS ""strsession"",
-                         (SELECT r.htno FROM reportstudents r WHERE r.collectionid = rc.collectionid ORDER BY r.htno LIMIT 1) AS ""r.htno""
+                         r.htno AS ""r.htno""
                   FROM reportcollections rc " + TheCollege + @"
-                  WHERE rc.collectionid = @id;
+                  LEFT JOIN reportstudents r ON r.collectionid = rc.collectionid
+                  WHERE rc.collectionid = @id
+                  ORDER BY r.htno;
                   SELECT r.htno AS ""HTNO"", s.studentid AS ""StudID"", rc.course AS ""Course"", rc.yearsem AS ""YearSem"",
                          rc.preexgroup AS ""PreExGroup"", rc.regulation AS ""Regulation"", rc.electivesub AS ""ElectiveSub"",
                          s.studentname AS ""NAME"", s.gender AS ""gender"", s.studentname AS ""studentName"",

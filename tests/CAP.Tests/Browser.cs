@@ -45,6 +45,7 @@ namespace CAP.Tests
         public HttpResponseMessage PostContent(string page, HttpContent content)
         {
             var response = client.PostAsync(Root + page, content).Result;
+            Location = response.RequestMessage.RequestUri;
             Html = response.Content.ReadAsStringAsync().Result;
             Status = response.StatusCode;
             return response;

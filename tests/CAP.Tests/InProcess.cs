@@ -30,10 +30,11 @@ namespace CAP.Tests
         // .exe.config instead of this assembly's; it is then added there.
         private static readonly ConnectionStringSettings Database = ConfigurationManager.ConnectionStrings["CAP"];
 
-        public static HttpContext Context(string page, string query, IDictionary<string, object> session)
+        /// <summary>A request for the page, posting the body when one is given.</summary>
+        public static HttpContext Context(string page, string query, IDictionary<string, object> session, System.Net.Http.HttpContent body = null)
         {
             Output = new StringWriter();
-            var context = new HttpContext(new SiteRequest(page, query ?? "", Output));
+            var context = new HttpContext(new SiteRequest(page, query ?? "", Output, body));
             var state = new HttpSessionStateContainer("test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(),
                 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
             SessionStateUtility.AddHttpSessionStateToContext(context, state);
@@ -74,11 +75,29 @@ namespace CAP.Tests
         private class SiteRequest : System.Web.Hosting.SimpleWorkerRequest
         {
             private readonly TextWriter output;
+            private readonly byte[] body;
+            private readonly string contentType;
 
-            public SiteRequest(string page, string query, TextWriter output) : base("/", SiteRoot, page, query, output)
+            public SiteRequest(string page, string query, TextWriter output, System.Net.Http.HttpContent content) : base("/", SiteRoot, page, query, output)
             {
                 this.output = output;
+                if (content == null) return;
+                body = content.ReadAsByteArrayAsync().Result;
+                contentType = content.Headers.ContentType.ToString();
             }
+
+            public override string GetHttpVerbName() { return body == null ? base.GetHttpVerbName() : "POST"; }
+
+            public override string GetKnownRequestHeader(int index)
+            {
+                if (body != null && index == HeaderContentType) return contentType;
+                if (body != null && index == HeaderContentLength) return body.Length.ToString();
+                return base.GetKnownRequestHeader(index);
+            }
+
+            public override byte[] GetPreloadedEntityBody() { return body; }
+
+            public override bool IsEntireEntityBodyIsPreloaded() { return body != null; }
 
             public override string MapPath(string virtualPath)
             {

@@ -163,6 +163,8 @@ namespace CAP.Tests
             Assert.Contains("_OnMouseOver(2,this,2)", admin);
             Match departments = Regex.Match(admin, "<div id='div_2'.*ShowPage\\('ADMIN','([^']+)',this,''\\)\">Departments<");
             Assert.Equal("ADMIN/departments.aspx", page.CheckAuthentication("ADMIN", departments.Groups[1].Value));
+            Assert.Matches("ShowPage\\('Admin','[^']+',this,'\\?scrid=1'\\)", page.GetLinks(1, "ADMINISTRATION", "ADMINISTRATION", 2));
+            Assert.Matches("ShowPage\\('Employee','[^']+',this,'\\?scrid=1'\\)", page.GetLinks(1, "STAFF", "STAFF", 2));
             Assert.Equal(0, page.CheckEmployeeDesignation());
             Assert.Equal("Photos/EMP001.jpg", page.GetPhotoPath());
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.IO;
+using System.Net.Http;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -112,18 +113,25 @@ namespace CAP.Tests
             Assert.Equal(2, HttpContext.Current.Session["LevelId"]);
         }
 
+        /// <summary>A sign-in posted from elsewhere carries the hex-encoded password in the form, not in the URL.</summary>
         [Fact]
-        public void QueryStringSignInRunsTheSameHandlers()
+        public void PostedSignInRunsTheSameHandlers()
         {
             Func<string, string> hex = text => BitConverter.ToString(Encoding.Unicode.GetBytes(text)).Replace("-", "");
             var browser = new Browser();
-            browser.Get("Default.aspx?Usercode=10B01&Password=" + hex("student3") + "&Category=S");
+            browser.PostContent("Default.aspx", new FormUrlEncodedContent(new Dictionary<string, string>
+                { { "Usercode", "10B01" }, { "Password", hex("student3") }, { "Category", "S" } }));
             Assert.EndsWith("/StudentMaster.aspx", browser.Location.AbsolutePath);
             Assert.Equal("Hi...Kiran Rao", browser.Element("lblUser"));
 
             browser = new Browser();
-            browser.Get("Default.aspx?Usercode=ADMIN&Password=" + hex("admin123") + "&Category=E");
+            browser.PostContent("Default.aspx", new FormUrlEncodedContent(new Dictionary<string, string>
+                { { "Usercode", "ADMIN" }, { "Password", hex("admin123") }, { "Category", "E" } }));
             Assert.Equal("Invalid license.", browser.Element("lblError"));
+
+            browser = new Browser();
+            browser.Get("Default.aspx?Usercode=10B01&Password=" + hex("student3") + "&Category=S");
+            Assert.EndsWith("/Default.aspx", browser.Location.AbsolutePath);
         }
 
         [Fact]
@@ -236,6 +244,7 @@ namespace CAP.Tests
             Assert.Equal("1,1,1,0,1,0,0", Permissions("ScreenId=3", staff));
             Assert.Equal("1,1,1,1,1,1,1", Permissions("scrid=4", staff));
             Assert.Equal("0,0,0,0,0,0,0", Permissions("ScreenId=2", staff));
+            Assert.Equal("0,0,0,0,0,0,0", Permissions("ScreenId=3", new Dictionary<string, object> { { "UserId", 40000 }, { "LevelId", 2 } }));
         }
 
         [Fact]

@@ -40,16 +40,26 @@ namespace CAP.Tests
 
                 browser.PostContent("Upload.ashx", Form(browser, null, "file", "notes.gif", new byte[] { 104, 105 }));
                 Assert.Equal("Error: The uploaded file is not a supported image.", browser.Html);
+
+                // With a roll number in the session the file is saved, and answered, as roll_name.
+                InProcess.Context("Upload.ashx", "", new Dictionary<string, object> { { "crollno", "10A01" } }, Form(browser, null, "file", name, Gif));
+                new Upload().ProcessRequest(HttpContext.Current);
+                Assert.Equal(TempPhotos + "\\10A01_" + name, InProcess.Answer());
+                Assert.True(File.Exists(Path.Combine(TempPhotos, "10A01_" + name)));
             }
             finally
             {
                 File.Delete(Path.Combine(TempPhotos, name));
+                File.Delete(Path.Combine(TempPhotos, "10A01_" + name));
             }
         }
 
         [Fact]
         public void FileUploaderSavesAPictureAsTempNAndRefusesOtherKinds()
         {
+            // temp<N> of the count was deleted earlier, and the next one is still there.
+            string earlier = Path.Combine(TempPhotos, "temp" + (Directory.GetFiles(TempPhotos).Length + 2) + ".jpg");
+            File.WriteAllText(earlier, "an earlier upload");
             var browser = new Browser();
             browser.Get("frmFileUploader.aspx");
             browser.PostContent("frmFileUploader.aspx", Form(browser, "upload", "fileUploader", "photo.jpg", Gif));
@@ -57,8 +67,9 @@ namespace CAP.Tests
             string saved = Path.Combine(TempPhotos, path.Substring(path.LastIndexOf('\\') + 1));
             try
             {
-                Assert.Matches(@"^\.\.\\TempPhotos\\temp\d+\.jpg$", path);
+                Assert.Matches(@"^\.\.\\TempPhotos\\temp\d+_[0-9a-f]{32}\.jpg$", path);
                 Assert.True(File.Exists(saved));
+                Assert.Equal("an earlier upload", File.ReadAllText(earlier));
                 Assert.Equal("Uploaded Successfully", browser.Element("lblError"));
                 Assert.Contains("CloseThisWindow();", browser.Html);
 
@@ -68,6 +79,7 @@ namespace CAP.Tests
             finally
             {
                 File.Delete(saved);
+                File.Delete(earlier);
             }
         }
 
@@ -82,13 +94,24 @@ namespace CAP.Tests
             try
             {
                 browser.Get(page);
+                browser.PostContent(page, Form(browser, "btnUpload", "filePlan", "photo.aspx", Gif));
+                Assert.Equal("Please select files with extension 'jpg' or 'gif'", browser.Element("lblError"));
+                Assert.False(File.Exists(Path.ChangeExtension(saved, ".aspx")));
+
+                // Tried again from the page that showed the error.
                 browser.PostContent(page, Form(browser, "btnUpload", "filePlan", "photo.JPG", Gif));
                 Assert.True(File.Exists(saved));
                 Assert.Contains("closeWindow('photo.JPG','1_P_txtPhoto.jpg','txtPhoto')", browser.Html);
+
+                var signedOut = new Browser();
+                signedOut.Get(page);
+                signedOut.PostContent(page, Form(signedOut, "btnUpload", "filePlan", "photo.JPG", Gif));
+                Assert.Equal("Session has expired", signedOut.Element("lblError"));
             }
             finally
             {
                 File.Delete(saved);
+                File.Delete(Path.ChangeExtension(saved, ".aspx"));
             }
         }
 
@@ -150,21 +173,42 @@ namespace CAP.Tests
         [InlineData("GNM_PRINTIDCARD", "RIVERBEND POLYTECHNIC")]
         public void PrintReportWritesIdCardsWithHeaderAndBarcode(string code, string heading)
         {
-            InProcess.Context("printreport.aspx", "tblid=T7", new Dictionary<string, object>(Report) { { "Code", code } });
-            printreport page = InProcess.Create<printreport>();
-            InProcess.Run(page, "Page_Load");
-
-            string html = Field<HtmlGenericControl>(page, "divReport").InnerHtml;
+            Sql("UPDATE reportcollections SET studentsreporting = 2; UPDATE students SET studentname = 'Arjun <b>Reddy</b>' WHERE studentid = 1");
+            string html;
+            try
+            {
+                InProcess.Context("printreport.aspx", "tblid=T7", new Dictionary<string, object>(Report) { { "Code", code }, { "RPTHeader", "Hall Tickets" } });
+                printreport page = InProcess.Create<printreport>();
+                InProcess.Run(page, "Page_Load");
+                html = Field<HtmlGenericControl>(page, "divReport").InnerHtml;
+            }
+            finally
+            {
+                Sql("UPDATE reportcollections SET studentsreporting = 0; UPDATE students SET studentname = 'Arjun Reddy' WHERE studentid = 1");
+            }
             Assert.Contains(heading, html);
             Assert.Contains("Hillcrest College of Engineering", html);
             Match barcode = Regex.Match(html, "src='/barcodeimage/([^']+\\.png)'");
             Assert.True(barcode.Success);
             Assert.True(File.Exists(Path.Combine(InProcess.SiteRoot, "barcodeimage", barcode.Groups[1].Value)));
-            Assert.Contains("Arjun Reddy", html);
+            Assert.Contains("Arjun &lt;b&gt;Reddy&lt;/b&gt;", html);
+            Assert.Contains("<u>Hall Tickets</u>", html);
+            foreach (string htno in new[] { "25HC1A0401", "25HC1A0501", "25HC1A0502" })
+                Assert.Contains("font-weight: bold;\">" + htno + "</p>", html);
+        }
+
+        private static void Sql(string sql)
+        {
+            using (var con = new Npgsql.NpgsqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["CAP"].ConnectionString))
+            using (var cmd = new Npgsql.NpgsqlCommand(sql, con))
+            {
+                con.Open();
+                cmd.ExecuteNonQuery();
+            }
         }
 
         [Fact]
-        public void ExportSendsTheSessionFileAndTheCachedReport()
+        public void ExportSendsTheSessionFileAndTheSessionReport()
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "%PDF-1.4 report");
@@ -185,8 +229,12 @@ namespace CAP.Tests
             DataTable table = report.Tables.Add("Table");
             table.Columns.Add("HTNO");
             table.Rows.Add("25HC1A0501");
-            InProcess.Context("exporttoexcel.aspx", "filename=Marks", new Dictionary<string, object>());
-            HttpRuntime.Cache.Insert("Report", report);
+            // Another user's report in the application cache is not the one exported.
+            var another = new DataSet();
+            another.Tables.Add("Table").Columns.Add("HTNO");
+            another.Tables[0].Rows.Add("25HC1A0401");
+            InProcess.Context("exporttoexcel.aspx", "filename=Marks", new Dictionary<string, object> { { "Report", report } });
+            HttpRuntime.Cache.Insert("Report", another);
             exporttoexcel export = InProcess.Create<exporttoexcel>();
             Catch(() => InProcess.Run(export, "btnExport_Click"));
             HttpRuntime.Cache.Remove("Report");
@@ -194,6 +242,7 @@ namespace CAP.Tests
             Assert.Equal("attachment;filename=Marks.xls", HttpContext.Current.Response.Headers["content-disposition"]);
             Assert.Contains("<td>HTNO</td>", InProcess.Answer());
             Assert.Contains("<td>25HC1A0501</td>", InProcess.Answer());
+            Assert.DoesNotContain("25HC1A0401", InProcess.Answer());
         }
 
         private const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;

@@ -1,5 +1,9 @@
 using System.Collections.Generic;
 using System.Configuration;
+using System.Reflection;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
 using System.Web.Script.Serialization;
 using Npgsql;
 using Xunit;
@@ -56,6 +60,10 @@ namespace CAP.Tests
             string exams = Json(browser.Ajax("ExamTypes", "GetInternalExams", 1, 3));
             Assert.Contains("{\"ExamId\":1,\"ExamName\":\"Mid Term - I\"}", exams);
             Assert.DoesNotContain("Lab Internal", exams);
+
+            browser.Get("controls.aspx");
+            browser.Post("controls.aspx", new Dictionary<string, string> { { "ctl00$CapPlaceHolder$examTypes1$RadExam", "radInternal" } });
+            Assert.Contains("CAP[\"ExamTypes\"] = {", browser.Html);
         }
 
         [Fact]
@@ -70,6 +78,9 @@ namespace CAP.Tests
             Assert.Contains("<option value='3' title='2024'>II Year I Semester</option>", (string)lists[2]);
             string subjects = (string)browser.Ajax("CourseBatchControl", "FillSubjects_UCTL", 1, 1, 3, 2024);
             Assert.Contains("<option value='4'>Data Structures</option>", subjects);
+
+            // Without a signed-in user (the session expired) the lists are left empty.
+            Assert.Equal(new object[3], (object[])new Browser().Ajax("CourseBatchControl", "FillBatchesAndBranches", 1, "", "", "-Select-", true));
         }
 
         [Fact]
@@ -80,6 +91,50 @@ namespace CAP.Tests
             string[] lists = ((string)browser.Ajax("WUCCourseBranch", "FillWUCBranchAndSemester", 2, "", "")).Split('~');
             Assert.Contains("<option value='3'>Finance</option>", lists[0]);
             Assert.Contains("<option value='9' title='2025'>I Year I Semester</option>", lists[1]);
+        }
+
+        /// <summary>Staff ids run past 16 bits; each control lists that user's own course, branch and semester.</summary>
+        [Fact]
+        public void ControlsListTheCoursesOfAUserWhoseIdIsAbove32767()
+        {
+            const string cleanup = "DELETE FROM staffcourses WHERE employeeid = 40000; DELETE FROM employees WHERE employeeid = 40000;";
+            Execute(cleanup + @"INSERT INTO employees (employeeid, employeecode, employeename, password, levelid) VALUES (40000, 'EMP40000', 'Lecturer', 'x', 2);
+                INSERT INTO staffcourses VALUES (40000, 1, 2, 1);");
+            try
+            {
+                var session = new Dictionary<string, object> { { "UserId", 40000 }, { "LevelId", 2 } };
+                InProcess.Context("controls.aspx", "", session);
+                var cbs = Loaded<CourseBranchSemester>();
+                Assert.Equal("B.Tech", Field<DropDownList>(cbs, "ddlCourse").SelectedItem.Text);
+                Assert.Equal("Electronics and Communication Engineering", Field<DropDownList>(cbs, "ddlBranch").SelectedItem.Text);
+                Assert.Equal("I Year I Semester", cbs.CBSGetBranches(1).Tables[1].Rows[0]["SemesterName"]);
+
+                var wuc = Loaded<WUCCourseBranch>();
+                Assert.Equal("B.Tech", Field<DropDownList>(wuc, "ddlWUCCourse").SelectedItem.Text);
+                Assert.Contains("Electronics and Communication Engineering", wuc.FillWUCBranchAndSemester(1, "", ""));
+
+                var batches = Loaded<CourseBatchControl>();
+                Assert.Equal("B.Tech", Field<DropDownList>(batches, "ddlCourse").SelectedItem.Text);
+                Assert.Contains("<option value='2'>Electronics and Communication Engineering</option>", batches.FillBatchesAndBranches(1, "", "", "-Select-", false)[0]);
+            }
+            finally
+            {
+                Execute(cleanup);
+            }
+        }
+
+        /// <summary>The control with its page's first load run, as controls.aspx would hold it.</summary>
+        private static T Loaded<T>() where T : UserControl, new()
+        {
+            T control = InProcess.Create<T>();
+            control.Page = (Page)HttpContext.Current.Handler;
+            InProcess.Run(control, "Page_Load");
+            return control;
+        }
+
+        private static T Field<T>(object control, string name)
+        {
+            return (T)control.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(control);
         }
 
         [Fact]
