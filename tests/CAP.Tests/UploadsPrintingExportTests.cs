@@ -173,7 +173,7 @@ namespace CAP.Tests
         [InlineData("GNM_PRINTIDCARD", "RIVERBEND POLYTECHNIC")]
         public void PrintReportWritesIdCardsWithHeaderAndBarcode(string code, string heading)
         {
-            Sql("UPDATE reportcollections SET studentsreporting = 2; UPDATE students SET studentname = 'Arjun <b>Reddy</b>' WHERE studentid = 1");
+            UserControlsTests.Execute("UPDATE reportcollections SET studentsreporting = 2; UPDATE students SET studentname = 'Arjun <b>Reddy</b>' WHERE studentid = 1");
             string html;
             try
             {
@@ -184,7 +184,7 @@ namespace CAP.Tests
             }
             finally
             {
-                Sql("UPDATE reportcollections SET studentsreporting = 0; UPDATE students SET studentname = 'Arjun Reddy' WHERE studentid = 1");
+                UserControlsTests.Execute("UPDATE reportcollections SET studentsreporting = 0; UPDATE students SET studentname = 'Arjun Reddy' WHERE studentid = 1");
             }
             Assert.Contains(heading, html);
             Assert.Contains("Hillcrest College of Engineering", html);
@@ -195,16 +195,6 @@ namespace CAP.Tests
             Assert.Contains("<u>Hall Tickets</u>", html);
             foreach (string htno in new[] { "25HC1A0401", "25HC1A0501", "25HC1A0502" })
                 Assert.Contains("font-weight: bold;\">" + htno + "</p>", html);
-        }
-
-        private static void Sql(string sql)
-        {
-            using (var con = new Npgsql.NpgsqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["CAP"].ConnectionString))
-            using (var cmd = new Npgsql.NpgsqlCommand(sql, con))
-            {
-                con.Open();
-                cmd.ExecuteNonQuery();
-            }
         }
 
         [Fact]

@@ -171,7 +171,8 @@ namespace CAP.Tests
             }
         }
 
-        private static void Execute(string sql)
+        /// <summary>Runs SQL on the test database.</summary>
+        internal static void Execute(string sql)
         {
             using (var con = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["CAP"].ConnectionString))
             {
