@@ -41,22 +41,22 @@ public partial class CourseBatchControl : System.Web.UI.UserControl
             {
                 int levelId = Convert.ToInt16(Session["LevelId"]);
                 int userId = Convert.ToInt32(Session["UserId"]);
-                DataTable d = new DataTable();
+                DataTable dtCourses = new DataTable();
 
                 if (levelId > 1)
                 {
-                    d = objAdmin.GetUserCourses(userId);
+                    dtCourses = objAdmin.GetUserCourses(userId);
                 }
                 else if (levelId == 1)
                 {
-                    d = objAdmin.GetCourses(false)[0];
+                    dtCourses = objAdmin.GetCourses(false)[0];
                 }
 
-                if (d.Rows.Count > 0)
+                if (dtCourses.Rows.Count > 0)
                 {
                     ddlCourse.DataTextField = "CourseName";
                     ddlCourse.DataValueField = "CourseId";
-                    ddlCourse.DataSource = d;
+                    ddlCourse.DataSource = dtCourses;
                     ddlCourse.DataBind();
                 }
             }
@@ -113,9 +113,9 @@ public partial class CourseBatchControl : System.Web.UI.UserControl
         strs[0] = sb.ToString();
 
         sb = new StringBuilder();
-        int col = 0;
-        int examsys = 0;
-        DataTable d2 = ds.Tables[2];
+        int batch = 0;
+        int lastBatch = 0;
+        DataTable dtExamSystems = ds.Tables[2];
         DataRow[] drSem = null;
 
         //show batch
@@ -123,25 +123,25 @@ public partial class CourseBatchControl : System.Web.UI.UserControl
 
         foreach (DataRow dr in ds.Tables[1].Rows)
         {
-            col = 0;
+            batch = 0;
             if (dr["Batch"] != System.DBNull.Value)
-                col = Convert.ToInt16(dr["Batch"]);
+                batch = Convert.ToInt16(dr["Batch"]);
 
-            if (col>0)
+            if (batch>0)
             {
-                drSem = d2.Select("batch=" + col.ToString());
+                drSem = dtExamSystems.Select("batch=" + batch.ToString());
 
                 sb.Append("<option value='" + dr["SemesterId"].ToString() +
                     "' title='" + dr["SemesterName"].ToString() + "' name='" +
-                 (drSem.Length > 0 ? drSem[0]["examsystem"].ToString() : string.Empty) + "'>" + col + "</option>");
-                examsys = col;
+                 (drSem.Length > 0 ? drSem[0]["examsystem"].ToString() : string.Empty) + "'>" + batch + "</option>");
+                lastBatch = batch;
             }
             Convert.ToInt16(dr["SemesterId"].ToString());
         }
-        if (examsys > 0)
+        if (lastBatch > 0)
         {
-            DataRow[] d3 = d2.Select("batch<" + examsys, "batch desc");
-            foreach (DataRow dr in d3)
+            DataRow[] drOlderBatches = dtExamSystems.Select("batch<" + lastBatch, "batch desc");
+            foreach (DataRow dr in drOlderBatches)
             {
                 sb.Append("<option value='-1' title='' name='" +
                  dr["examsystem"].ToString() + "'>" + dr["batch"].ToString() + "</option>");

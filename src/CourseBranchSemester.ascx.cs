@@ -16,8 +16,8 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
     private bool _isBranchDefaultAll;
     private bool _isSemesterDefaultAll;
     private bool _isSectionDefaultAll;
-    DataSet dsCustom;
-    CAPAdminDAL dalCustom;
+    DataSet dsBranches;
+    CAPAdminDAL objAdmin;
     protected void Page_Load(object sender, EventArgs e)
     {
         Utility.RegisterTypeForAjax(typeof(CourseBranchSemester));
@@ -34,7 +34,7 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
                 ddlSemester.Attributes.Add("onchange", "_fillSections()");
                 if (Session["UserId"] != null)
                 {
-                    dalCustom = new CAPAdminDAL();
+                    objAdmin = new CAPAdminDAL();
                     int UserId = Convert.ToInt32(Session["UserId"]);
                     int LevelId = Convert.ToInt16(Session["LevelId"]);
                     int User_Id = 0;
@@ -44,16 +44,16 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
                         if (LevelId != 1)
                         {
                             User_Id = Convert.ToInt32(Session["UserId"]);
-                            dtCourses = dalCustom.GetUserCourses(User_Id);
+                            dtCourses = objAdmin.GetUserCourses(User_Id);
                         }
                         else
                         {
-                            dtCourses = dalCustom.GetCourses(false)[0];
+                            dtCourses = objAdmin.GetCourses(false)[0];
                         }
                     }
                     else
                     {
-                        dtCourses = dalCustom.GetCourses(false)[0];
+                        dtCourses = objAdmin.GetCourses(false)[0];
                     }
 
                     ddlCourse.DataTextField = "CourseName";
@@ -70,11 +70,11 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
                             {
                                 User_Id = 1;
                             }
-                            dsLoad = dalCustom.GetUserBranchesAndSemesters(User_Id, Convert.ToInt16(ddlCourse.SelectedValue));
+                            dsLoad = objAdmin.GetUserBranchesAndSemesters(User_Id, Convert.ToInt16(ddlCourse.SelectedValue));
                         }
                         else
                         {
-                            dsLoad = dalCustom.GetBranchesAndSemestersByCourseId(Convert.ToInt16(ddlCourse.SelectedValue));
+                            dsLoad = objAdmin.GetBranchesAndSemestersByCourseId(Convert.ToInt16(ddlCourse.SelectedValue));
                         }
                         if (ddlCourse.SelectedValue != "")
                         {
@@ -127,7 +127,7 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
                             ddlSemester.SelectedIndex = 0;
                             ddlNoOfSections.SelectedIndex = ddlBranch.SelectedIndex;
                             int noOfSections = 1;
-                            DataTable dtSections = dalCustom.GetBranchSections(CourseId, BranchId, batch);
+                            DataTable dtSections = objAdmin.GetBranchSections(CourseId, BranchId, batch);
                             if (dtSections != null && dtSections.Rows.Count > 0)
                             {
                                 noOfSections = Convert.ToInt16(dtSections.Rows[0]["NoOfSections"]);
@@ -173,26 +173,26 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
     [AjaxMethod(HttpSessionStateRequirement.ReadWrite)]
     public DataSet CBSGetBranches(int CourseId)
     {
-        dalCustom = new CAPAdminDAL();
+        objAdmin = new CAPAdminDAL();
         if (System.Web.HttpContext.Current.Session["UserId"] != null && System.Web.HttpContext.Current.Session["LevelId"] != null)
         {
             int LevelId = Convert.ToInt16(System.Web.HttpContext.Current.Session["LevelId"]);
             if (LevelId == 1)
             {
-                dsCustom = dalCustom.GetBranchesAndSemestersByCourseId(CourseId);
+                dsBranches = objAdmin.GetBranchesAndSemestersByCourseId(CourseId);
             }
             else
             {
-                dsCustom = dalCustom.GetUserBranchesAndSemesters(Convert.ToInt32(System.Web.HttpContext.Current.Session["UserId"]), CourseId);
+                dsBranches = objAdmin.GetUserBranchesAndSemesters(Convert.ToInt32(System.Web.HttpContext.Current.Session["UserId"]), CourseId);
             }
         }
-        return dsCustom;
+        return dsBranches;
     }
     [AjaxMethod]
     public int GetNoOfSections(int courseId, int branchId, int batch)
     {
-        dalCustom = new CAPAdminDAL();
-        DataTable dt = dalCustom.GetBranchSections(courseId, branchId, batch);
+        objAdmin = new CAPAdminDAL();
+        DataTable dt = objAdmin.GetBranchSections(courseId, branchId, batch);
         int sections = 0;
         if (dt != null && dt.Rows.Count > 0)
         {

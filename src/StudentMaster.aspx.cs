@@ -38,23 +38,23 @@ public partial class StudentMaster : System.Web.UI.Page
                 {
                     if (General.ConvertUTCTimeToIndianTime().Day >= Convert.ToInt16(dob[0]))
                     {
-                        General Karna = new General();
+                        General objGeneral = new General();
                         DataTable viewedTable = new DataTable();
-                        viewedTable = Karna.getGreetingViewedStatus(Session["UserCode"].ToString());
+                        viewedTable = objGeneral.getGreetingViewedStatus(Session["UserCode"].ToString());
                         if (viewedTable != null)
                         {
                             if (viewedTable.Rows.Count == 0 || viewedTable.Rows[0]["Year"].ToString() != General.ConvertUTCTimeToIndianTime().Year.ToString())
                             {
-                                if (Karna.InsertGreetingViewedStatus(Session["UserCode"].ToString()) == "")
+                                if (objGeneral.InsertGreetingViewedStatus(Session["UserCode"].ToString()) == "")
                                 {
                                     divGreetings.Style.Add("display", "block");
-                                    divGreetings.InnerHtml = Karna.greet(Session["UserCode"].ToString(), Session["DOB"].ToString(), Session["UserName"].ToString());
+                                    divGreetings.InnerHtml = objGeneral.greet(Session["UserCode"].ToString(), Session["DOB"].ToString(), Session["UserName"].ToString());
                                 }
                             }
                             else if (latestDate == dob[0] + "/" + dob[1])
                             {
                                 divGreetings.Style.Add("display", "block");
-                                divGreetings.InnerHtml = Karna.greet(Session["UserCode"].ToString(), Session["DOB"].ToString(), Session["UserName"].ToString());
+                                divGreetings.InnerHtml = objGeneral.greet(Session["UserCode"].ToString(), Session["DOB"].ToString(), Session["UserName"].ToString());
                             }
                         }
                     }
@@ -121,11 +121,11 @@ public partial class StudentMaster : System.Web.UI.Page
     [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string GetPhotoPath()
     {
-        General Karna = new General();
+        General objGeneral = new General();
         string path = string.Empty;
         if (Session["UserCode"] != null && Session["UserId"] != null)
         {
-            path = Karna.RetunStudentPhotoPath(Session["UserCode"].ToString(), Session["UserId"].ToString());
+            path = objGeneral.RetunStudentPhotoPath(Session["UserCode"].ToString(), Session["UserId"].ToString());
             path = path.Replace("../", string.Empty);
         }
         return path;

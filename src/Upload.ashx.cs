@@ -25,12 +25,12 @@ public class Upload : IHttpHandler, System.Web.SessionState.IRequiresSessionStat
                     return;
                 }
 
-                string _nwFileName = filename;
+                string newFileName = filename;
                 if (context.Session["crollno"] != null && context.Session["crollno"].ToString() != string.Empty)
                 {
-                    string _fileNameOnly = Path.GetFileNameWithoutExtension(filename);
-                    string _ext = Path.GetExtension(filename);
-                    _nwFileName = context.Session["crollno"] + "_" + _fileNameOnly + _ext;
+                    string fileNameOnly = Path.GetFileNameWithoutExtension(filename);
+                    string ext = Path.GetExtension(filename);
+                    newFileName = context.Session["crollno"] + "_" + fileNameOnly + ext;
                 }
 
                 if (!Directory.Exists(savepath))
@@ -39,10 +39,10 @@ public class Upload : IHttpHandler, System.Web.SessionState.IRequiresSessionStat
                 }
 
                 // To Save in Sever with new name
-                string _fileSavePath = savepath + "\\" + _nwFileName;
-                postedFile.SaveAs(_fileSavePath);
+                string fileSavePath = savepath + "\\" + newFileName;
+                postedFile.SaveAs(fileSavePath);
 
-                context.Response.Write(savepath + "\\" + _nwFileName);
+                context.Response.Write(savepath + "\\" + newFileName);
                 context.Response.StatusCode = 200;
             }
         }

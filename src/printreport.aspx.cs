@@ -37,7 +37,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
         if (ds.Tables[0].Rows.Count > 0)
         {
             header = "College Name: " + ds.Tables["Table"].Rows[0]["CollegeName"] + "  Exam Code: " + ds.Tables["Table"].Rows[0]["CollegeCode"] + "              ";
-            signatory = "       " + getheaderlabel("1").ToUpper() + "                                    " + getheaderlabel("2").ToUpper();
+            signatory = "       " + getSignatoryLabel("1").ToUpper() + "                                    " + getSignatoryLabel("2").ToUpper();
             ExamDate = ds.Tables["Table"].Rows[0]["examdate"].ToString();
             strPrint = "";
 
@@ -269,7 +269,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                     
                     sb.Append("<tr align=\"left\"   style=\"padding-left:300px\" ><td colspan=\"1\"        style=" + "font-size:8pt;font-weight:bold;width:30%\"     align=\"left\"  >");
                     
-                    sb.Append(getheaderlabel("3").ToUpper() + "<br /><br /></td>");
+                    sb.Append(getSignatoryLabel("3").ToUpper() + "<br /><br /></td>");
                       sb.Append("<td colspan=\"1\"  style=" + "font-size:8pt; font-weight:bold;text-align:center; width:30%\" align=\"center\">" + ds.Tables[2].Rows[0][0].ToString().ToUpper() + "</td>"); 
                     sb.Append("</tr></table>");
 
@@ -486,7 +486,7 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
 
                     sb.Append("<tr align=\"left\"   style=\"padding-left:300px\" ><td colspan=\"1\"        style=" + "font-size:8pt;font-weight:bold;width:30%\"     align=\"left\"  >");
 
-                    sb.Append(getheaderlabel("3").ToUpper() + "<br /><br /></td>");
+                    sb.Append(getSignatoryLabel("3").ToUpper() + "<br /><br /></td>");
                     sb.Append("<td colspan=\"1\"  style=" + "font-size:8pt; font-weight:bold;text-align:center; width:30%\" align=\"center\">" + ds.Tables[2].Rows[0][0].ToString().ToUpper() + "</td>");
                     sb.Append("</tr></table>");
 
@@ -682,8 +682,8 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
         else return "";
     }
 
-    //returns the Header Label
-    public string getheaderlabel(string signatoryno)
+    //returns the Header Label of a signatory
+    public string getSignatoryLabel(string signatoryno)
     {
         NsCAPDAL.CAPAdminDAL dal = new NsCAPDAL.CAPAdminDAL();
         return dal.GetCommonValue("ISNULL(MAX(HeaderLabel),'INVIGILATOR''s SIGNATURE')", "SignatorylblMaster", "SignatoryType='" + signatoryno + "' AND RevaluationType IS NULL");
