@@ -45,9 +45,7 @@ public partial class AdminMaster : System.Web.UI.Page
 
      [AjaxMethod]
      public string CheckAuthentication()
-     {         
-         {
-             return "";
-         }        
+     {
+         return "";
      }
 }

@@ -30,7 +30,7 @@ public partial class AdminMaster1 : System.Web.UI.Page
         dtScreens.Columns.Add("flag", typeof(char));
         foreach (DataRow dr in dtScreens.Rows)
         {
-            string[] links = General.DecryptFromBase64String(dr["screenname"].ToString(), "SCREEN_NAME_KEY").ToString().Split('~');
+            string[] links = General.DecryptFromBase64String(dr["screenname"].ToString(), "SCREEN_NAME_KEY").Split('~');
             if (links.Length > 1 && links[1] == dr["screenid"].ToString())
             {
                 dr["flag"] = 'Y';

@@ -38,7 +38,7 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
                     int UserId = Convert.ToInt32(Session["UserId"]);
                     int LevelId = Convert.ToInt16(Session["LevelId"]);
                     int User_Id = 0;
-                    DataTable dtCourses = new DataTable();
+                    DataTable dtCourses;
                     if (UserId != -1)
                     {
                         if (LevelId != 1)
@@ -63,7 +63,7 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
 
                     if (ddlCourse.SelectedValue != "")
                     {
-                        DataSet dsLoad = new DataSet();
+                        DataSet dsLoad;
                         if (Session["UserId"] != null)
                         {
                             if (LevelId == 1)

@@ -39,8 +39,7 @@ public partial class StudentMaster : System.Web.UI.Page
                     if (General.ConvertUTCTimeToIndianTime().Day >= Convert.ToInt16(dob[0]))
                     {
                         General objGeneral = new General();
-                        DataTable viewedTable = new DataTable();
-                        viewedTable = objGeneral.getGreetingViewedStatus(Session["UserCode"].ToString());
+                        DataTable viewedTable = objGeneral.getGreetingViewedStatus(Session["UserCode"].ToString());
                         if (viewedTable != null)
                         {
                             if (viewedTable.Rows.Count == 0 || viewedTable.Rows[0]["Year"].ToString() != General.ConvertUTCTimeToIndianTime().Year.ToString())

@@ -26,7 +26,7 @@ public partial class WUCCourseBranch : System.Web.UI.UserControl
             if (Session["UserId"] != null && Session["LevelId"] != null)
             {
                 int LevelId = Convert.ToInt16(Session["LevelId"]);
-                DataTable dtCourses = new DataTable();
+                DataTable dtCourses;
                 if (LevelId > 1)
                 {
                     int UserId = Convert.ToInt32(Session["UserId"]);
@@ -57,7 +57,7 @@ public partial class WUCCourseBranch : System.Web.UI.UserControl
             if (System.Web.HttpContext.Current.Session["UserId"] != null)
             {
                 int UserId = Convert.ToInt32(System.Web.HttpContext.Current.Session["UserId"]);
-                sbData.Append(objGen.ShowEmployeeBranchAndYear(courseId, "WUC", branchChangeMethod, semesterChangeMethod, UserId).ToString());                
+                sbData.Append(objGen.ShowEmployeeBranchAndYear(courseId, "WUC", branchChangeMethod, semesterChangeMethod, UserId));                
             }
             else
             {

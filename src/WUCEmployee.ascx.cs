@@ -32,8 +32,7 @@ public partial class WUCEmployee : System.Web.UI.UserControl
     public string FillDesignations(string desigType)
     {
         objAdmin = new CAPAdminDAL();
-        DataTable dtDesigs = new DataTable();
-        dtDesigs = objAdmin.GetDesignations(char.Parse(desigType));
+        DataTable dtDesigs = objAdmin.GetDesignations(char.Parse(desigType));
         StringBuilder strBuild = new StringBuilder();
         strBuild.Append("<select id='ddlDesignation_WUC' onchange='fillStaff()'><option value='0'>-All-</option>");
         foreach (DataRow drow in dtDesigs.Rows)

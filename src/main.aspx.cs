@@ -36,8 +36,7 @@ public partial class main : System.Web.UI.Page
                 int UserId = (int)Session["UserId"];
 
                 objAdmin = new CAPAdminDAL();
-                DataTable dtUserModules = new DataTable();
-                dtUserModules = objAdmin.GetUserModules(UserId);
+                DataTable dtUserModules = objAdmin.GetUserModules(UserId);
                 int rowscount = dtUserModules.Rows.Count;
                 StringBuilder strMenu = new StringBuilder();
 
@@ -124,7 +123,7 @@ public partial class main : System.Web.UI.Page
         General generalObj;
         DataTable dtGreetings;
         strDOB = Session["DOB"].ToString().Split('/', '-', '.', ' ');
-        curdate = Convert.ToDateTime(General.ConvertUTCTimeToIndianTime()).ToString("MMM");
+        curdate = General.ConvertUTCTimeToIndianTime().ToString("MMM");
         if (curdate == strDOB[1])
         {
             if (General.ConvertUTCTimeToIndianTime().Day == Convert.ToInt16(strDOB[0]))
@@ -175,7 +174,7 @@ public partial class main : System.Web.UI.Page
 
         foreach (DataRow drScreen in dt.Rows)
         {
-            string screenname =(General.DecryptFromBase64String(drScreen["screenname"].ToString(),ScreenNameKey)).ToString();
+            string screenname = General.DecryptFromBase64String(drScreen["screenname"].ToString(),ScreenNameKey);
 
             linksarr = screenname.Split('~');
           

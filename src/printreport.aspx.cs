@@ -76,16 +76,12 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                 sap.ids.printformat.StudentDataProvider dp = new sap.ids.printformat.StudentDataProvider();
                 string PartBpath = HttpContext.Current.Server.MapPath(dp.GetStudentImagePath());
 
-                DataTable dtresult = new DataTable();
-                dtresult.Columns.Add("records", typeof(object)).ColumnName = "STUDENTDETAILS";
-                dtresult.Columns.Add("PartA", typeof(object)).ColumnName = "PARTA";
-
                 foreach (DataRow dr in ds.Tables["Table1"].Rows)
                 {
                     DataSet dsresult = new DataSet();
-                    DataTable dtrecords = new DataTable();
+                    DataTable dtrecords;
 
-                    DataTable dtrecordcount = new DataTable();
+                    DataTable dtrecordcount;
                     int rec;
 
                     dtrecordcount = ds.Tables["Table1"].Clone();
@@ -293,16 +289,12 @@ public class printreport : System.Web.UI.Page, System.Web.SessionState.IRequires
                 sap.ids.printformat.StudentDataProvider dp = new sap.ids.printformat.StudentDataProvider();
                 string PartBpath = HttpContext.Current.Server.MapPath(dp.GetStudentImagePath());
 
-                DataTable dtresult = new DataTable();
-                dtresult.Columns.Add("records", typeof(object)).ColumnName = "STUDENTDETAILS";
-                dtresult.Columns.Add("PartA", typeof(object)).ColumnName = "PARTA";
-
                 foreach (DataRow dr in ds.Tables["Table1"].Rows)
                 {
                     DataSet dsresult = new DataSet();
-                    DataTable dtrecords = new DataTable();
+                    DataTable dtrecords;
 
-                    DataTable dtrecordcount = new DataTable();
+                    DataTable dtrecordcount;
                     int rec;
 
                     dtrecordcount = ds.Tables["Table1"].Clone();
