@@ -103,6 +103,10 @@ public class General
         {
             return "";
         }
+        catch (ArgumentException)
+        {
+            return "";
+        }
     }
 
     private static SymmetricAlgorithm CreateCipher(string key)

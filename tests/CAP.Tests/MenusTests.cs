@@ -87,6 +87,8 @@ namespace CAP.Tests
         [Fact]
         public void UpdateScreenIdWritesNameTildeIdAndEncryptedLinkPages()
         {
+            // Before it runs, the plain names (such as "Designations", Base64 of no whole cipher block) show no screen.
+            Assert.DoesNotContain("USERS", (string)new Browser().Ajax("AdminMaster1", "FillLinks", 1, "Admin", "Administration"));
             Assert.StartsWith("Success", new Browser().Get("updatescreenid.aspx"));
             using (var con = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["CAP"].ConnectionString))
             using (var da = new NpgsqlDataAdapter("SELECT screenid, screenname, linkpage FROM screens ORDER BY screenid", con))
