@@ -37,21 +37,21 @@ public partial class _Default : System.Web.UI.Page
         {
             if (Request.Form["Usercode"] != null && Request.Form["Password"] != null && Request.Form["Category"] != null)
             {
-                string hexString = Request.Form["Password"].ToString();
+                string hexString = Request.Form["Password"];
                 byte[] bytes = new byte[hexString.Length / 2];
                 for (int i = 0; i < bytes.Length; i++)
                     bytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
                 string Password = System.Text.Encoding.Unicode.GetString(bytes);
 
-                if (Request.Form["Category"].ToString() == "E")
+                if (Request.Form["Category"] == "E")
                 {
-                    txtId1.Text = Request.Form["Usercode"].ToString();
+                    txtId1.Text = Request.Form["Usercode"];
                     txtPwd1.Text = Password;
                     imgBtn1_Click(null, null);
                 }
-                else if (Request.Form["Category"].ToString() == "S")
+                else if (Request.Form["Category"] == "S")
                 {
-                    txtId2.Text = Request.Form["Usercode"].ToString();
+                    txtId2.Text = Request.Form["Usercode"];
                     txtPwd2.Text = Password;
                     imgBtn2_Click(null, null);
                 }

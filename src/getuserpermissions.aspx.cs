@@ -22,11 +22,11 @@ public partial class getuserpermissions : System.Web.UI.Page
                         ScreenId = 0;
                         if (Request.QueryString["ScreenId"] != null)
                         {
-                            ScreenId = int.Parse(Request.QueryString["ScreenId"].ToString());
+                            ScreenId = int.Parse(Request.QueryString["ScreenId"]);
                         }
                         else if (Request.QueryString["scrid"] != null)
                         {
-                            ScreenId = int.Parse(Request.QueryString["scrid"].ToString());
+                            ScreenId = int.Parse(Request.QueryString["scrid"]);
                         }
                         if (ScreenId > 0)
                         {

@@ -29,7 +29,7 @@ public partial class uploadfilenew : System.Web.UI.Page
                 lblError.Text = "Session has expired";
                 return;
             }
-            photonamenew = Session["UserId"].ToString() + "_" + Request.QueryString["ptype"].ToString() + "_" + Request.QueryString["ctlid"].ToString() + extension;
+            photonamenew = Session["UserId"].ToString() + "_" + Request.QueryString["ptype"] + "_" + Request.QueryString["ctlid"] + extension;
 
             string folder = Server.MapPath("TempPhotos");
             savepath = (folder + "/" + photonamenew);
@@ -49,7 +49,7 @@ public partial class uploadfilenew : System.Web.UI.Page
             }
         if (lblError.Text == string.Empty)
             {
-                ScriptManager.RegisterStartupScript(btnUpload, btnUpload.GetType(), "Attach", "<script language='javascript'>closeWindow('" + HttpUtility.JavaScriptStringEncode(fileName.Replace('\\', '/')) + "','" + HttpUtility.JavaScriptStringEncode(photonamenew) + "','" + HttpUtility.JavaScriptStringEncode(Request.QueryString["ctlid"].ToString()) + "')</script> ", false);
+                ScriptManager.RegisterStartupScript(btnUpload, btnUpload.GetType(), "Attach", "<script language='javascript'>closeWindow('" + HttpUtility.JavaScriptStringEncode(fileName.Replace('\\', '/')) + "','" + HttpUtility.JavaScriptStringEncode(photonamenew) + "','" + HttpUtility.JavaScriptStringEncode(Request.QueryString["ctlid"]) + "')</script> ", false);
             }
         }
     }
